@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadingPanel : MonoBehaviour {
+
+    public GameObject panel;
+
+    public void SetShow(bool show)
+    {
+        panel.SetActive(show);
+    }
+}

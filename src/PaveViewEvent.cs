@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+using UnityEngine.Events;
+
+[System.Serializable]
+public class PaveViewEvent : UnityEvent<int>
+{
+
+
+
+}

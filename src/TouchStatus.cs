@@ -1,0 +1,7 @@
+/// <summary>
+/// Whether a touch is currently held.
+/// </summary>
+public enum TouchStatus {
+    NoTouch,
+    DidTouch,
+}

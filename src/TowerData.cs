@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// One row per level, indexed by Current.level; the values look like indices into TowerType.TOWERS,
+/// 0 to 7, with row 0 holding only two zeros.
+/// </summary>
+public class TowerData {
+	public static readonly int[][] TOWERS=new int[][] {
+		new int[2],
+		new int[]{0, 0, 1},
+		new int[]{0, 0, 1},
+		new int[]{0, 1, 3},
+		new int[]{0, 0, 1, 3},
+		new int[]{0, 0, 1, 3},
+		new int[]{0, 0,6},
+		new int[]{0, 0, 1,3 ,6},
+		new int[]{0, 1,3 ,6},
+		new int[]{0, 0, 3,6},
+		new int[]{1, 0, 1,3 ,6},
+		new int[]{0, 0, 2},
+		new int[]{0, 1, 2,3 },
+		new int[]{0, 2, 6},
+		new int[]{0, 0, 1, 2,3 ,6},
+		new int[]{0, 0, 1,6},
+		new int[]{1, 0, 1,2 ,3,6},
+		new int[]{0, 3,6},
+		new int[]{1, 0, 1, 2,3 ,6},
+		new int[]{0, 1, 2,3 ,6},
+		new int[]{0, 2, 3,6},
+		new int[]{0, 0, 1, 2,3},
+		new int[]{0, 3, 5,6},
+		new int[]{0,5,6},
+		new int[]{0, 1, 2,3,5 ,6},
+		new int[]{0, 1, 3,6 },
+		new int[]{0, 2, 3,6 },
+		new int[]{0, 0, 5,6 },
+		new int[]{0, 2, 3,6 },
+		new int[]{0, 0, 1, 2,3 ,6},
+		new int[]{0, 0, 2, 7},
+		new int[]{0,1,6, 7},
+		new int[]{0, 0, 2, 5,6},
+		new int[]{0, 2, 3, 5,6},
+		new int[]{0,0, 1, 7},
+		new int[]{0, 2,3, 6, 7},
+		new int[]{0, 0, 2, 6, 7},
+		new int[]{0, 0, 2},
+		new int[]{0, 1, 3, 6},
+		new int[]{0, 0,1, 2, 3, 6},
+		new int[]{0, 0, 1,6},
+		new int[]{1, 0, 1, 3, 5,6, 7},
+		new int[]{0, 0, 6}, 
+		new int[]{0, 0,1, 2, 3,5, 6, 7},
+		new int[]{0, 1, 2,3 },
+		new int[]{0, 2, 3, 7},
+		new int[]{0, 0, 1, 2,3},
+		new int[]{0, 5, 6, 7},
+		new int[]{0, 0, 7},
+		new int[]{0, 0, 2, 3, 7}
+				  
+	};
+}
