@@ -52,6 +52,11 @@ public class AppConfig {
         get { return valueOf("umeng"); }
         private set { }
     }
+    public string server {
+        // The host the redeem and config clients dial; without the key, the address they always dialled.
+        get { return configs.ContainsKey("server") ? configs["server"] : "203.0.113.10"; }
+        private set { }
+    }
 
     public static AppConfig Get() {
         if (instance == null) {

@@ -8,7 +8,7 @@ public enum CellType {
 	/// <summary>
 	/// 多题单类型
 	/// </summary>
-	ThemeCell,
+	Theme,
 	/// <summary>
 	/// 更多游戏
 	/// </summary>

@@ -20,7 +20,7 @@ public class ConfigClient
         {
             Byte[] data = Encoding.Default.GetBytes(key);
 
-            TcpClient client = new TcpClient("203.0.113.10", 9982);
+            TcpClient client = new TcpClient(AppConfig.Get().server, 9982);
             NetworkStream stream = client.GetStream();
             stream.Write(data, 0, data.Length);
 

@@ -34,6 +34,8 @@ public class FallDownClick: MonoBehaviour{
 	/// </summary>
 	public void destory(){
 		if(!popup){
+			// A caught bonus finishes the collect task.
+			Current.taskFinish = true;
 			GameObject fallGo = Resources.Load(PubData.OTHERS_PREFAB+"falldown", typeof(GameObject)) as GameObject;
 			GameObject newFallGo = Instantiate(fallGo, new Vector3(0, 0, 0), transform.rotation) as GameObject;
 			FallDownClick fdc = newFallGo.GetComponent<FallDownClick>();

@@ -38,6 +38,7 @@ public class PubData {
 	public static string PATH_PREFAB=PREFAB+"path/";
 	public static string MONSTER_PREFAB=PREFAB+"monsters/";
 	public static string HONGJIE_PREFAB="hongjie/";
+	public static string TORRIREN_PREFAB="torriren/";
 	public static string SOUNDS_PREFAB=PREFAB+"sounds/";
 	
 	public static string SOUND="sounds/";

@@ -19,7 +19,7 @@ public class RedeemClient
         {
             Byte[] data = Encoding.Default.GetBytes(key);
 
-            TcpClient client = new TcpClient("203.0.113.10", 9981);
+            TcpClient client = new TcpClient(AppConfig.Get().server, 9981);
             NetworkStream stream = client.GetStream();
             stream.Write(data, 0, data.Length);
 

@@ -63,7 +63,7 @@ public class TDProxy {
 		// throws on a repeated id, and this runs outside the try.
 		Order order=new Order();
 		order.cash=currenctAmount;
-		order.source=currenctType;
+		order.source=PaymentType;
 		order.item=iapId;
 		order.count=(int)virtualCurrenctAmount;
 		// Virtual currency per unit of cash: 600 for 6 gives 100. A cash amount of zero yields

@@ -38,6 +38,8 @@ public class ThemeCell : MonoBehaviour {
 
 	void onClick(ThemeModel model){
 		if (model.type== CellType.Theme) {
+			AppCurrent.theme = model.id;
+			FindObjectOfType<UILoader>().Load(SceneEnum.Level);
 		}else if(model.type==CellType.MoreGame){
 		}
 	}

@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum SceneEnum{
-	Main,Theme,Level
-}
-
 public class UILoader : MonoBehaviour {
 	/// <summary>
 	/// Static, so the screen to show survives a scene reload. Start loads it.
