@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 public static class Play
 {
-	static int printedScenes;
+	static int printedScenes, printedLog;
 
 	public static void Main(string[] args)
 	{
@@ -133,7 +133,12 @@ public static class Play
 	{
 		WorldFunction.InitScreenDip();
 		GameObject tap = new GameObject("tapbg");
+		// The tap background lies behind everything; the cover lies in front while it shows (countdown, popups).
 		tap.AddComponent<BoxCollider2D>().size = new Vector2(9.6f, 6.4f);
+		tap.transform.position = new Vector3(0, 0, 1000);
+		GameObject cover = GameObject.Find("cover");
+		cover.AddComponent<BoxCollider2D>().size = new Vector2(9.6f, 6.4f);
+		cover.transform.position = new Vector3(0, 0, -1);
 		UnityEngine.Object.Instantiate(Resources.Load("xinshou", typeof(GameObject))).name = "xinshou";
 		new GameObject("GameInit").AddComponent<GameInit>();
 		new GameObject("MonsterSpawner").AddComponent<MonsterSpawner>();
@@ -175,7 +180,7 @@ public static class Play
 		int level = Current.level;
 		int waves = level < BgData.GAME_INIT.Length ? BgData.GAME_INIT[level][2] : 0;
 		int monsters = Host.Objects.Count(o => o.tag == "monster" || o.tag == "boss");
-		int towers = Host.Objects.Count(o => o.GetComponent<TowerButton>() != null && o.name.StartsWith("tower_"));
+		int towers = Host.Objects.Count(o => o.GetComponents<TowerButton>().Length > 0);
 		string status = Current.GAME_STATUS == 1 ? "lost" : Current.GAME_STATUS == 2 ? "won"
 			: Current.countDown ? "countdown" : Current.popup ? "popup" : Current.GAME_PAUSE ? "paused" : "playing";
 		return string.Format(CultureInfo.InvariantCulture,
@@ -189,6 +194,12 @@ public static class Play
 		for (; printedScenes < Host.LoadedScenes.Count; printedScenes++)
 		{
 			Console.WriteLine("scene " + Host.LoadedScenes[printedScenes]);
+		}
+		for (; printedLog < Host.Log.Count; printedLog++)
+		{
+			string[] e = Host.Log[printedLog].Split('\n');
+			if (e[0].StartsWith("Exception: ") && !Host.Log.Take(printedLog).Contains(Host.Log[printedLog]))
+				Console.WriteLine("error: " + e[0].Substring(11) + (e.Length > 1 ? " " + e[1].Trim() : ""));
 		}
 		Console.WriteLine(State());
 	}

@@ -124,7 +124,7 @@ namespace UnityEngine
 		public static void Seed(int seed) { Random.rng = new System.Random(seed); }
 		public static void Send(GameObject go, string method, object arg = null) { go.SendMessage(method, arg); }
 
-		// A press frame, then a release frame that clicks the object under the point (smallest collider, then newest).
+		// A press frame, then a release frame that clicks the object under the point (see Nearer).
 		public static void Tap(Vector3 screenPos)
 		{
 			SetMouse(screenPos, true, false);
@@ -138,12 +138,18 @@ namespace UnityEngine
 			Input.mousePosition = screenPos ?? Camera.main.WorldToScreenPoint(go.transform.position);
 			Deliver(go);
 		}
+		// As the camera's ray sees them: the nearest (smallest z) first, then the smaller collider, then the newer.
+		static bool Nearer(Collider2D c, Collider2D best)
+		{
+			float z = c.transform.position.z, bz = best.transform.position.z;
+			return z != bz ? z < bz : c.area != best.area ? c.area < best.area : c.gameObject.serial > best.gameObject.serial;
+		}
 		static GameObject Under(Vector3 screenPos)
 		{
 			Vector2 w = Camera.main.ScreenToWorldPoint(screenPos);
 			Collider2D best = null;
 			foreach (Collider2D c in Colliders())
-				if (c.Contains(w) && (best == null || c.area < best.area || c.area == best.area && c.gameObject.serial > best.gameObject.serial)) best = c;
+				if (c.Contains(w) && (best == null || Nearer(c, best))) best = c;
 			return best == null ? null : best.gameObject;
 		}
 		// What ButtonEventListener hears, plus uGUI's Button and Toggle; nothing for an inactive object.
