@@ -31,7 +31,7 @@ public class Block : MonoBehaviour
 	private void Start()
 	{	
 		this.explosion = this.transform.Find("explosion");	
-		towerbg = transform.Find ("towers");
+		towerbg = GameObject.Find ("towers").transform;
 
 		this.hpBar = base.GetComponent<HPBar>();		
 		// setHP must run before Start, or the bar starts at zero.

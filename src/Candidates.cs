@@ -54,7 +54,7 @@ public class Candidates : MonoBehaviour
             {
                 // Index i maps to entry i + 1 of the level row inside addCandidateTower, skipping
                 // the flag entry.
-                candidates[i] = addCandidateTower(TowerData.TOWERS[Current.level][i], i);
+                candidates[i] = addCandidateTower(TowerData.TOWERS[Current.level][i + 1], i);
             }
         }
         //根据位置设置弹出位置

@@ -43,6 +43,7 @@ public static class Play
 		{
 			case "tap":
 				Host.Tap(new Vector3(F(w[1]), F(w[2]), 0));
+				Host.Frame();	// what the tap opened starts before the next command
 				break;
 			case "click":
 				GameObject go = Find(w[1]);

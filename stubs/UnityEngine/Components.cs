@@ -58,7 +58,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component { }
 	public class Canvas : Behaviour { }
 
-	// Keeps its parameters; `triggers` lists every SetTrigger in order. Triggers start the manifest's animation events.
+	// Keeps its parameters; `triggers` lists every SetTrigger in order. Triggers, and bools set true, start the manifest's animation events.
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
@@ -71,7 +71,7 @@ namespace UnityEngine
 			Manifest.Trigger(this, name);
 		}
 		public void ResetTrigger(string name) { values.Remove(name); }
-		public void SetBool(string name, bool value) { values[name] = value; }
+		public void SetBool(string name, bool value) { values[name] = value; if (value) Manifest.Trigger(this, name); }
 		public bool GetBool(string name) { bool v; return values.TryGetValue(name, out v) && v; }
 	}
 

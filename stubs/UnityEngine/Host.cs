@@ -149,7 +149,7 @@ namespace UnityEngine
 			Vector2 w = Camera.main.ScreenToWorldPoint(screenPos);
 			Collider2D best = null;
 			foreach (Collider2D c in Colliders())
-				if (c.Contains(w) && (best == null || Nearer(c, best))) best = c;
+				if (c.gameObject.layer != 2 && c.Contains(w) && (best == null || Nearer(c, best))) best = c;
 			return best == null ? null : best.gameObject;
 		}
 		// What ButtonEventListener hears, plus uGUI's Button and Toggle; nothing for an inactive object.
@@ -349,7 +349,7 @@ namespace UnityEngine
 		}
 		static GameObject Copy(GameObject s, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject g = new GameObject(s.name) { self = s.self, res = s.res, tag = s.tag };
+			GameObject g = new GameObject(s.name) { self = s.self, res = s.res, tag = s.tag, layer = s.layer };
 			Transform t = g.transform;
 			t.lp = s.transform.lp;
 			t.lr = s.transform.lr;

@@ -45,6 +45,7 @@ namespace UnityEngine
 		internal Transform tr;
 		internal bool self = true, scene, keep;
 		internal string res;	// the Resources path this prefab (or clone of it) came from
+		internal int layer;	// 2 (Ignore Raycast): taps pass through its colliders
 		internal int serial = ++Host.serials;
 		string _tag = "Untagged";
 

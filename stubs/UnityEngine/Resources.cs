@@ -96,6 +96,7 @@ namespace UnityEngine
 				switch (r.verb)
 				{
 					case "tag": g.tag = a[0]; break;
+					case "layer": g.layer = int.Parse(a[0]); break;
 					case "add": foreach (string t in a) g.AddComponent(Find(t)); break;
 					case "box":
 						BoxCollider2D b = g.AddComponent<BoxCollider2D>();
