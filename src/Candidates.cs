@@ -52,8 +52,7 @@ public class Candidates : MonoBehaviour
             }
             for (int i = 0; i < candiatelen; i++)
             {
-                // Index i maps to entry i + 1 of the level row inside addCandidateTower, skipping
-                // the flag entry.
+                // Slot i shows entry i + 1 of the level row, skipping the flag entry.
                 candidates[i] = addCandidateTower(TowerData.TOWERS[Current.level][i + 1], i);
             }
         }

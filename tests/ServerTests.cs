@@ -83,7 +83,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void Redeem_code_adds_gems_and_bombs_once()
+	public void RedeemCodeAddsGemsAndBombsOnce()
 	{
 		Serve();
 		RedeemUser user = Redeem(" GIFT200 ");
@@ -99,7 +99,7 @@ public class ServerTests : GameTest
 	[InlineData("ab", true)]	// too short, though the server would take it
 	[InlineData("NOPE", true)]	// refused
 	[InlineData("GIFT200", false)]	// no server
-	public void Redeem_fails_on_short_input_refused_code_or_no_server(string code, bool serve)
+	public void RedeemFailsOnShortInputRefusedCodeOrNoServer(string code, bool serve)
 	{
 		Serve(serve);
 		RedeemUser user = Redeem(code);
@@ -111,7 +111,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void RedeemV2_adds_the_answered_count()
+	public void RedeemV2AddsTheAnsweredCount()
 	{
 		Serve();
 		RedeemV2 v2 = new GameObject("v2").AddComponent<RedeemV2>();
@@ -131,7 +131,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void Remote_config_drives_redeem_button_and_umeng()
+	public void RemoteConfigDrivesRedeemButtonAndUmeng()
 	{
 		Serve();
 		new GameObject("config").AddComponent<ConfigUser>();
@@ -150,7 +150,7 @@ public class ServerTests : GameTest
 	[Theory]
 	[InlineData(RuntimePlatform.IPhonePlayer, true, false)]
 	[InlineData(RuntimePlatform.Android, false, true)]
-	public void ConfigUser_asks_for_its_platform(RuntimePlatform platform, bool umeng, bool ad)
+	public void ConfigUserAsksForItsPlatform(RuntimePlatform platform, bool umeng, bool ad)
 	{
 		Application.platform = platform;
 		AppConfig.LoadDefault();
@@ -168,7 +168,7 @@ public class ServerTests : GameTest
 	[InlineData("ad=TRUE", "ad", false)]
 	[InlineData("\n\nredeem=false\n", "redeem", false)]
 	[InlineData("exception", "redeem", true)]	// what ConfigClient hands over when the server can't be reached
-	public void AppConfig_parses_key_value_lines(string config, string key, bool value)
+	public void AppConfigParsesKeyValueLines(string config, string key, bool value)
 	{
 		AppConfig.Get().InitWithString(config);
 		Assert.Equal(value, Flag(key));
@@ -178,7 +178,7 @@ public class ServerTests : GameTest
 	[InlineData(RuntimePlatform.WindowsPlayer, true, true)]
 	[InlineData(RuntimePlatform.IPhonePlayer, false, false)]
 	[InlineData(RuntimePlatform.Android, false, true)]
-	public void AppConfig_has_platform_defaults(RuntimePlatform platform, bool loadsOnGet, bool redeem)
+	public void AppConfigHasPlatformDefaults(RuntimePlatform platform, bool loadsOnGet, bool redeem)
 	{
 		Application.platform = platform;
 		Assert.Equal(loadsOnGet, AppConfig.Get() != null);
@@ -188,7 +188,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void AppConfig_save_round_trip_replaces_defaults()
+	public void AppConfigSaveRoundTripReplacesDefaults()
 	{
 		AppConfig.Get().InitWithString("redeem=false\numeng=true\nserver=127.0.0.1");
 		AppConfig.Get().Save();
@@ -201,7 +201,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void Analytics_reach_TalkingData_and_Umeng()
+	public void AnalyticsReachTalkingDataAndUmeng()
 	{
 		AppConfig.Get().InitWithString("umeng=true");
 		new GameObject("iap").AddComponent<IAPService>();
@@ -228,7 +228,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void Analytics_without_umeng_start_only_TalkingData_and_swallow_failures()
+	public void AnalyticsWithoutUmengStartOnlyTalkingDataAndSwallowFailures()
 	{
 		TalkinDataStarter.account = null;
 		new GameObject("iap").AddComponent<IAPService>();
@@ -244,7 +244,7 @@ public class ServerTests : GameTest
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void TDProxy_pays_Umeng_the_recorded_order(bool umeng)
+	public void TDProxyPaysUmengTheRecordedOrder(bool umeng)
 	{
 		AppConfig.Get().InitWithString("umeng=" + umeng.ToString().ToLower());
 		string id = Guid.NewGuid().ToString();
@@ -255,7 +255,7 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
-	public void Android_helpers_answer_on_the_device_stand_in()
+	public void AndroidHelpersAnswerOnTheDeviceStandIn()
 	{
 		Assert.Equal("yd", AndroidUtils.GetTelephoneService());
 		Assert.Equal(Path.Combine(Application.persistentDataPath, "sdcard"), AndroidUtils.GetStoragePath());
