@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the tests: a fresh engine, an empty player folder, and the host's scene loader.
+/// Base of the tests: a fresh engine, an empty player folder, empty SDK records, and the host's scene loader.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -18,6 +18,9 @@ public abstract class GameTest : IDisposable
 		Host.Seed(1);
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
 		Runtime.runtime = null;
+		TalkingDataGA.Calls.Clear();
+		Umeng.Analytics.Calls.Clear();
+		ChannelSdk.Calls.Clear();
 		Host.SceneLoader = Play.BuildScene;
 	}
 

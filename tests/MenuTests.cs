@@ -34,8 +34,6 @@ public class MenuTests : GameTest
 		AppCurrent.isDemo = false;
 		ChannelSdk.channel = "360";
 		ChannelSdk.login = ChannelSdk.exit = true;
-		ChannelSdk.Calls.Clear();
-		TalkingDataGA.Calls.Clear();
 	}
 
 	// The app starts again: the channel login runs anew.

@@ -19,8 +19,6 @@ public class ServerTests : GameTest
 	public ServerTests()
 	{
 		Reset();
-		TalkingDataGA.Calls.Clear();
-		Umeng.Analytics.Calls.Clear();
 	}
 
 	public override void Dispose()
