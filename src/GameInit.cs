@@ -26,7 +26,8 @@ public class GameInit : MonoBehaviour {
 
 	private static int falltime;
 
-	private static GameObject fallObject;
+	// Both bonuses may fall in the same wave, so each keeps its own slot.
+	private static GameObject[] fallObjects = new GameObject[2];
 
 	private GameObject cover;
 	
@@ -151,6 +152,8 @@ public class GameInit : MonoBehaviour {
 		// The time scale goes back to 1 so a speed-up or pause from the previous round does not
 		// carry over into a restart.
 		Time.timeScale = 1f;
+		// A freeze still running when the previous round was left would hold every wave.
+		Runtime.getInstance().setPropFreeze(false);
 		
 		fallCount = 0;
 		Current.fallDownCount = 0;
@@ -490,17 +493,24 @@ public class GameInit : MonoBehaviour {
 		if(!Current.GAME_PAUSE){
 			//超时空下降
 			if(TaskData.TASK[Current.level][0] == 1 && fallCount<fallTotal){
-				// Only fallwaves1 is checked, so a second bonus also drops during that wave once
-				// the first one is counted.
+				// Each bonus drops once, in the wave drawn for it (both may share one); its wave is
+				// then set to -1 so it is not made again.
 				if(Current.WAVES == fallwaves1 && Time.time - MonsterSpawner.startTime > falltime){
+					fallwaves1 = -1;
+					createFall();
+				}
+				if(fallTotal == 2 && Current.WAVES == fallwaves2 && Time.time - MonsterSpawner.startTime > falltime){
+					fallwaves2 = -1;
 					createFall();
 				}
 			}
 		}
 		
-		// The falling bonus moves every frame, even while paused or after the round ends.
-		if(fallObject != null){
-			fallobjectMove();
+		// The falling bonuses move every frame, even while paused or after the round ends.
+		foreach(GameObject fallObject in fallObjects){
+			if(fallObject != null){
+				fallobjectMove(fallObject);
+			}
 		}
 	}
 	
@@ -517,7 +527,7 @@ public class GameInit : MonoBehaviour {
 		}
 	}
 	
-	void fallobjectMove(){
+	void fallobjectMove(GameObject fallObject){
 		FallDownClick FDC = fallObject.GetComponent<FallDownClick>() as FallDownClick;
 		FDC.move(-25);
 	}
@@ -567,7 +577,7 @@ public class GameInit : MonoBehaviour {
 		
 		// The bonus is spawned SHEIGHT above its cell centre; setTop and the per-frame move(-25)
 		// bring it down onto the path.
-		fallObject = addPrefab(PubData.TORRIREN_PREFAB+"diaoluo/"+TaskData.TASK[Current.level][1],bg.transform,PubData.INITY + PubData.CHEIGHT*(xx)+PubData.CHEIGHT/2+PubData.SHEIGHT,PubData.INITX + PubData.CWIDTH*(yy)+PubData.CWIDTH/2);
+		GameObject fallObject = fallObjects[fallCount-1] = addPrefab(PubData.TORRIREN_PREFAB+"diaoluo/"+TaskData.TASK[Current.level][1],bg.transform,PubData.INITY + PubData.CHEIGHT*(xx)+PubData.CHEIGHT/2+PubData.SHEIGHT,PubData.INITX + PubData.CWIDTH*(yy)+PubData.CWIDTH/2);
 		FallDownClick FDC = fallObject.GetComponent<FallDownClick>() as FallDownClick;
 		FDC.setTop(PubData.SHEIGHT);
 	}

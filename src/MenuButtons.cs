@@ -19,21 +19,21 @@ public class MenuButtons : MonoBehaviour {
 		
 		case 2:
 			// GAME_STATUS 1 leaves without reward; otherwise 10 gems are saved first and the level
-			// completes, counting full HP as TargetHP == 10.
+			// completes, perfect when the base has at least its starting HP (heal can lift it past).
 			if(Current.GAME_STATUS == 1){
 				AppCurrent.Lose(false, 0);
 			}else{
 				AppModel appModel = AppModel.Get();
 				appModel.gems+=10;
 				appModel.Save();
-				AppCurrent.CompleteLevel(Current.TargetHP==10?true:false, Current.taskFinish, Current.fallDownCount,false);
+				AppCurrent.CompleteLevel(Current.TargetHP >= BgData.GAME_INIT[Current.level][4], Current.taskFinish, Current.fallDownCount,false);
 			}
 			break;
 		case 4:
 			AppModel appModel2 = AppModel.Get();
 			appModel2.gems+=10;
 			appModel2.Save();
-			AppCurrent.CompleteLevel(Current.TargetHP==10?true:false, Current.taskFinish, Current.fallDownCount,true);
+			AppCurrent.CompleteLevel(Current.TargetHP >= BgData.GAME_INIT[Current.level][4], Current.taskFinish, Current.fallDownCount,true);
 			break;
 
 		case 5:

@@ -82,7 +82,7 @@ namespace UnityEngine
 				return rules;
 			}
 		}
-		internal static Regex Glob(string g) { return new Regex("^" + Regex.Escape(g).Replace("\\*", ".*").Replace("\\?", ".") + "$"); }
+		internal static Regex Glob(string g) { return new Regex("^" + Regex.Escape(g).Replace("\\*", ".*").Replace("\\?", ".").Replace("\\[", "[") + "$"); }
 		static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 		GameObject On(GameObject root) { return child == "" ? root : root.transform.Find(child).gameObject; }
 
