@@ -60,8 +60,8 @@ public class AppConfig {
 
     public static AppConfig Get() {
         if (instance == null) {
-            // Only non-mobile platforms load here. On iOS and Android this returns null until
-            // LoadDefault has run.
+            // Only non-mobile platforms load here. On iOS and Android the splash runs LoadDefault
+            // as the app starts.
             if (Application.platform != RuntimePlatform.IPhonePlayer && Application.platform != RuntimePlatform.Android) { //单机
                 LoadDefault();
             }

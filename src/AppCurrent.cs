@@ -37,7 +37,9 @@ public class AppCurrent {
 		Current.theme = theme;
 		Current.level = level;
 		TDProxy.OnMissionBegin(MissionId());
-		Application.LoadLevel("game_load");
+		// The loading scene shows the progress of the level's own load.
+		UILoading.SceneName = "game_load";
+		Application.LoadLevel("loading");
 	}
 
 	/// <summary>

@@ -44,6 +44,8 @@ public class ConfigUser : MonoBehaviour {
 
     void OnReceiveConfig(string config) {
         AppConfig.Get().InitWithString(config);
+        // Saved, so the next start (and one with the server down) reads the fetched values back.
+        AppConfig.Get().Save();
     }
 
 }

@@ -7,6 +7,12 @@ public class SplashController : MonoBehaviour {
 	public CanvasScaler canvasScaler;
 	public Image splash;
 
+	// The app starts here: the saved config loads before any script of the first scene reads it,
+	// as AppConfig.Get() does not load it on phones.
+	void Awake () {
+		AppConfig.LoadDefault();
+	}
+
 	// Use this for initialization
 	void Start () {
 		// On iPhone the UI scene loads at once. Elsewhere the splash shows for one second, scaled

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,9 @@ public abstract class GameTest : IDisposable
 		Host.Seed(1);
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
 		Runtime.runtime = null;
+		// The platform's config, pointed at the server stand-in on this machine.
+		typeof(AppConfig).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		AppConfig.Get().InitWithString("server=127.0.0.1");
 		TalkingDataGA.Calls.Clear();
 		Umeng.Analytics.Calls.Clear();
 		ChannelSdk.Calls.Clear();
@@ -35,6 +39,28 @@ public abstract class GameTest : IDisposable
 	protected static void StartLevel(int level)
 	{
 		Play.StartLevel(level);
+	}
+
+	/// <summary>
+	/// Opens the UI scene on that screen, as the game's way back to the menus does.
+	/// </summary>
+	protected static void Open(SceneEnum screen)
+	{
+		UILoader.sceneName = screen;
+		Application.LoadLevel("UI");
+		Host.Run(0.3f);
+	}
+
+	/// <summary>
+	/// The main screen's settings panel, as the player opens it (the 360 login reward already taken).
+	/// </summary>
+	protected static SettingsController OpenSettings()
+	{
+		AppModel.Get().reward360 = true;
+		Open(SceneEnum.Main);
+		Host.Send(Play.Find("main(Clone)"), "ShowSettings");
+		Host.Run(0.3f);
+		return All<SettingsController>().Single(s => s.gameObject.activeInHierarchy);
 	}
 
 	/// <summary>

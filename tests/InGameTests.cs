@@ -168,9 +168,10 @@ public class InGameTests : GameTest
 		Assert.False(Play.Find("finish/body/f_win").activeSelf);
 		Assert.Empty(Errors());
 
-		Host.Click(Play.Find("finish/body/retry"));
+		Host.Click(Play.Find("finish/body/f_win/next"));	// hidden with the win's body: nothing happens
+		Host.Click(Play.Find("finish/body/f_fail/retry"));
 		Host.Run(0.2f);
-		Assert.Equal(new[] { "game_load", "ingame", "game_load", "ingame" }, Host.LoadedScenes);
+		Assert.Equal(new[] { "game_load", "ingame", "loading", "game_load", "ingame" }, Host.LoadedScenes);
 		Assert.Equal(10, Current.TargetHP);
 	}
 
@@ -325,7 +326,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 6: with none left, the shop opens and the game pauses; the shop's refresh reloads the counts.
+	// Job 6: with none left, the shop opens and the game pauses; a purchase there shows in the counts.
 	[Fact]
 	public void EmptyPropOpensTheShop()
 	{
@@ -337,11 +338,13 @@ public class InGameTests : GameTest
 		Assert.True(Current.popup);
 		Assert.True(Current.GAME_PAUSE);
 
-		AppModel.Get().propCounts[0] = 5;
-		Host.Send(Play.Find("shop"), "refresh");
-		Host.Send(Play.Find("shop"), "close");
-		Assert.Equal(5, Current.PROP_0);
-		Assert.False(Current.popup);
+		Host.Run(0.3f);
+		Host.Click(Play.Find("shop/contentPanel/propCell(Clone)"));
+		Assert.Equal(new[] { 1, 50 }, new[] { Current.PROP_0, AppModel.Get().gems });
+		Host.Click(Play.Find("shop/panel/close"));
+		Host.Run(0.3f);
+		Assert.False(Current.popup || Play.Find("shop").activeSelf);
+		Assert.Empty(Errors());
 	}
 
 	// Job 6 rules: props wait for the countdown, and a use runs out before the next one starts.
@@ -394,7 +397,7 @@ public class InGameTests : GameTest
 		Press("top/menubutton");
 		Host.Send(Play.Find("menu/menu/Panel"), "restartgame");
 		Host.Run(0.1f);
-		Assert.Equal(new[] { "game_load", "ingame", "game_load", "ingame" }, Host.LoadedScenes);
+		Assert.Equal(new[] { "game_load", "ingame", "loading", "game_load", "ingame" }, Host.LoadedScenes);
 		Assert.Equal(420, Current.money);
 		Host.Run(4);
 		Press("top/menubutton");
@@ -437,7 +440,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 
 		Host.Frame();
-		Host.Click(Play.Find("finish/body/next"));
+		Host.Click(Play.Find("finish/body/f_win/next"));
 		Host.Run(0.1f);
 		Assert.Equal(level, Current.level);
 		Assert.Equal("ingame", Host.LoadedScenes.Last());
@@ -518,6 +521,70 @@ public class InGameTests : GameTest
 		Host.Run(PubData.GAME_START_TIME);
 		Assert.Equal(1, Current.WAVES);
 		Assert.Empty(Errors());
+	}
+
+	// Issue 8: a restart during a freeze leaves no freeze behind; the new round sends its waves.
+	[Fact]
+	public void RestartDuringAFreezeStillSendsWaves()
+	{
+		Begin(3);
+		Press("prop_2");
+		Host.Run(1);
+		Host.Send(Play.Find("menu/menu/Panel"), "restartgame");
+		Host.Run(0.1f);
+		Assert.True(RunUntil(() => Monsters().Length > 0, 15));
+		Assert.Equal(1, Current.WAVES);
+	}
+
+	// Issue 8: a second bonus falls in its own wave, also beside the first in one wave; both land and are caught.
+	[Theory]
+	[InlineData(49)]	// the second bonus in wave 1, the first in wave 2
+	[InlineData(28)]	// both in wave 2
+	public void BothFallingBonusesLandAndAreCaught(int seed)
+	{
+		Host.Seed(seed);
+		Begin(8);
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.True(RunUntil(() => All<FallDownClick>().Any(b => b.name != "falldown(Clone)"), 60));
+			Host.Run(1);
+			GameObject fall = All<FallDownClick>().First(b => b.name != "falldown(Clone)").gameObject;
+			Vector3 at = WorldFunction.WorldToScreenPoint(fall.transform.position);
+			int[] cell = f.getCurrentCell(at.x, at.y);
+			Assert.Equal(PubData.CELL_PATH, Current.cells[cell[0]][cell[1]]);
+			Host.Tap(at);
+			Host.Run(0.6f);
+			Assert.True(fall == null);
+		}
+		Assert.Empty(Errors());
+	}
+
+	// Issue 8: a win with the base healed past its starting HP is saved as perfect, from either result button.
+	[Theory]
+	[InlineData("continue")]
+	[InlineData("next")]
+	public void HealedWinIsPerfect(string button)
+	{
+		AppModel.Get().propCounts[1] = 99;
+		Begin(3);
+		Press("prop_0");
+		BombToTheEnd();
+		Host.Frame();
+		Assert.Equal(11, Current.TargetHP);
+		Host.Click(Play.Find("finish/body/f_win/" + button));
+		Assert.True(AppModel.Get().levels[2].perfected);
+	}
+
+	// Issue 8: a tap on any cell of a 2- or 4-cell block marks that block.
+	[Theory]
+	[InlineData(4, 9, 4, 8)]	// the right cell of a 2-cell block
+	[InlineData(5, 11, 4, 10)]	// the far cell of a 4-cell block
+	public void TapOnABlocksOtherCellMarksIt(int row, int col, int anchorRow, int anchorCol)
+	{
+		Begin(6);
+		Host.Tap(Cell(row, col));
+		Assert.Same(BlockAt(anchorRow, anchorCol).GetComponent<Unit>(), Runtime.getInstance().GetPriorityUnit());
+		Assert.DoesNotContain(Host.Objects, o => o.name == "forbidden(Clone)");
 	}
 
 	// Job 3 rule: a tower is built only when its price is at hand.

@@ -7,16 +7,12 @@ using Xunit;
 
 /// <summary>
 /// Issue 4: saved progress, finishing and losing a level, and the menu screens, through their scripts.
-/// The UI scene is built here as the scripts look it up; other scenes as examples/Play builds them.
+/// Every scene is built as examples/Play builds it.
 /// </summary>
 public class MenuTests : GameTest
 {
-	static readonly GameObject shopCell = PropCellPrefab(), toast = Prefab("toast", typeof(Toast), typeof(Image));
-	static readonly GameObject[] screens = { MainScreen(), ThemeScreen(), LevelScreen() };
-
 	public MenuTests()
 	{
-		Host.SceneLoader = name => { if (name == "UI") UI(); else Play.BuildScene(name); };
 		AppStart();
 	}
 
@@ -42,107 +38,6 @@ public class MenuTests : GameTest
 		typeof(MainUI).GetField("didLogin", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
-	// Inspector references a scene would set: a child named after each unset field (panels start hidden).
-	static T Wire<T>(T script) where T : Component
-	{
-		foreach (FieldInfo f in script.GetType().GetFields())
-		{
-			if (f.GetValue(script) != null || f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
-			GameObject child = script.transform.Find(f.Name).gameObject;
-			if (f.FieldType == typeof(GameObject))
-			{
-				child.SetActive(false);
-				f.SetValue(script, child);
-			}
-			else if (typeof(Transform).IsAssignableFrom(f.FieldType)) f.SetValue(script, child.transform);
-			else
-			{
-				Component c = child.AddComponent(f.FieldType);
-				f.SetValue(script, c);
-				if (c is MonoBehaviour) Wire(c);
-			}
-		}
-		return script;
-	}
-
-	static GameObject Prefab(string name, params System.Type[] scripts)
-	{
-		GameObject g = Resources.Load<GameObject>("menutests/" + name);
-		foreach (System.Type t in scripts) Wire(g.AddComponent(t));
-		return g;
-	}
-
-	// A panel MainPanelController can show: hidden, with its body as child 0.
-	static void Panel(GameObject g)
-	{
-		g.transform.Find("body");
-		g.SetActive(false);
-	}
-
-	static GameObject PropCellPrefab()
-	{
-		GameObject g = Prefab("propCell", typeof(PropCell));
-		g.AddComponent<Button>();
-		return g;
-	}
-
-	static GameObject MainScreen()
-	{
-		GameObject g = Prefab("main", typeof(MainUI), typeof(LoadLevel));
-		MainUI ui = g.GetComponent<MainUI>();
-		foreach (Transform p in new[] { ui.settingsPanel1, ui.settingsPanel2, ui.rewardPanel }) Panel(p.gameObject);
-		g.AddComponent<Back>().backScene = "";
-		return g;
-	}
-
-	static GameObject ThemeScreen()
-	{
-		GameObject g = Prefab("theme");
-		ThemeController themes = g.AddComponent<ThemeController>();
-		themes.themeCell = Prefab("themeCell", typeof(ThemeCell));
-		themes.models = new[] { new ThemeModel { id = 0, type = CellType.Theme }, new ThemeModel { id = 1, type = CellType.Theme } };
-		Wire(themes);
-		PageView pages = g.AddComponent<PageView>();
-		pages.contentRect = themes.pageContent;
-		pages.contentRect.sizeDelta = new Vector2(1920, 640);
-		Wire(pages).pageRect.sizeDelta = new Vector2(960, 640);
-		g.AddComponent<Back>().backScene = "Main";
-		return g;
-	}
-
-	static GameObject LevelScreen()
-	{
-		GameObject g = Prefab("level");
-		LevelCard card = Prefab("card").AddComponent<LevelCard>();
-		card.towerIcon = Prefab("towerIcon", typeof(TowerIcon));
-		g.AddComponent<LevelViewController>().levelCard = Wire(card).gameObject;
-		Wire(g.GetComponent<LevelViewController>());
-		g.AddComponent<Back>().backScene = "Theme";
-		return g;
-	}
-
-	// The UI scene: the IAP service, click sound, canvas, panel animator, music and the screen loader.
-	static void UI()
-	{
-		new GameObject("IAPService").AddComponent<IAPService>();
-		new GameObject("click").AddComponent<ClickSound>();
-		new GameObject("Canvas").AddComponent<Canvas>();
-		new GameObject("panels").AddComponent<MainPanelController>();
-		Wire(new GameObject("music").AddComponent<MusicMgr>());
-		UILoader loader = new GameObject("UILoader").AddComponent<UILoader>();
-		loader.mainScene = screens[0];
-		loader.themeScene = screens[1];
-		loader.levelScene = screens[2];
-		Wire(loader);
-	}
-
-	static void Open(SceneEnum screen)
-	{
-		UILoader.sceneName = screen;
-		Application.LoadLevel("UI");
-		Host.Run(0.3f);
-	}
-
 	// The model as a new session reads it from disk.
 	static AppModel Reload()
 	{
@@ -155,7 +50,7 @@ public class MenuTests : GameTest
 
 	static T Add<T>(string name) where T : Component
 	{
-		return Wire(new GameObject(name).AddComponent<T>());
+		return Play.Wire(new GameObject(name).AddComponent<T>());
 	}
 
 	// Job 11
@@ -201,10 +96,10 @@ public class MenuTests : GameTest
 		}
 		Host.Run(45);
 		Assert.Equal(2, Current.GAME_STATUS);
-		Host.Click(Play.Find("finish/body/next"));
+		Host.Click(Play.Find("finish/body/f_win/next"));
 		Host.Run(0.1f);
 		Assert.Equal(3, Current.level);
-		Assert.Equal(new[] { "game_load", "ingame", "game_load", "ingame" }, Host.LoadedScenes);
+		Assert.Equal(new[] { "game_load", "ingame", "loading", "game_load", "ingame" }, Host.LoadedScenes);
 		AppModel model = Reload();
 		Assert.Equal(110, model.gems);
 		Assert.True(model.levels[2].finished && model.levels[2].perfected && !model.levels[3].locked && model.levels[4].locked);
@@ -212,7 +107,7 @@ public class MenuTests : GameTest
 		Host.Send(Play.Find("menu/menu/Panel"), "restartgame");
 		Host.Run(0.1f);
 		Assert.Equal(3, Current.level);
-		Assert.Equal(6, Host.LoadedScenes.Count);
+		Assert.Equal(8, Host.LoadedScenes.Count);
 		Host.Send(Play.Find("menu/menu/Panel"), "exit");
 		Host.Run(0.3f);
 		Assert.Equal("UI", Host.LoadedScenes.Last());
@@ -329,9 +224,13 @@ public class MenuTests : GameTest
 				cards[i].towerPanel.Cast<Transform>().Select(t => t.GetComponent<TowerIcon>().image.sprite.name));
 		}
 		Host.Click(cards[0].button.gameObject);
+		Host.Frame();
+		UILoading loading = All<UILoading>().Single();
+		Host.Frame();
+		Assert.Equal("0%", loading.progressLabel.text);
 		Host.Run(0.1f);
 		Assert.Equal(new[] { 25, 1 }, new[] { Current.level, Current.theme });
-		Assert.Equal(new[] { "UI", "game_load", "ingame" }, Host.LoadedScenes);
+		Assert.Equal(new[] { "UI", "loading", "game_load", "ingame" }, Host.LoadedScenes);
 		Assert.Contains("TDGAMission.OnBegin(level_25)", TalkingDataGA.Calls);
 		Assert.Empty(Errors());
 	}
@@ -379,15 +278,14 @@ public class MenuTests : GameTest
 	}
 
 	// Job 15
+	// The main screen's shop, on a channel without the login reward.
 	static PropShop Shop()
 	{
-		PropShop shop = new GameObject("shop").AddComponent<PropShop>();
-		new GameObject("Canvas").AddComponent<Canvas>();
-		shop.cell = shopCell;
-		shop.buySuccess = toast;
-		Panel(Wire(shop).notEnoughGemsPanel);
-		Host.Frame();
-		return shop;
+		ChannelSdk.channel = "uc";
+		Open(SceneEnum.Main);
+		Host.Click(Play.Find("shopButton"));
+		Host.Run(0.3f);
+		return All<PropShop>().Single();
 	}
 
 	static string Digits(ImageFont font)
@@ -431,20 +329,12 @@ public class MenuTests : GameTest
 	}
 
 	// Job 16
-	static SettingsController Settings()
-	{
-		SettingsController settings = Add<SettingsController>("settings");
-		settings.sound.defines = settings.effect.defines = new[] { new Sprite { name = "off" }, new Sprite { name = "on" } };
-		Host.Frame();
-		return settings;
-	}
-
 	[Fact]
 	public void SettingsSwitchesAreSavedAndTheMusicFollows()
 	{
-		MusicMgr music = Add<MusicMgr>("music");
-		ClickSound click = Add<ClickSound>("click");
-		SettingsController settings = Settings();
+		SettingsController settings = OpenSettings();
+		MusicMgr music = All<MusicMgr>().Single();
+		ClickSound click = All<ClickSound>().Single();
 		Assert.True(music.audioSource.isPlaying && settings.redeemButton.activeSelf);
 		Assert.Equal("on", settings.sound.image.sprite.name);
 		Host.Send(settings.sound.gameObject, "Switch");
@@ -466,20 +356,21 @@ public class MenuTests : GameTest
 	public void AUsedRedeemHidesTheRedeemButton()
 	{
 		AppModel.Get().useRedeem = true;
-		Add<MusicMgr>("music");
-		Assert.False(Settings().redeemButton.activeSelf);
+		Assert.False(OpenSettings().redeemButton.activeSelf);
 	}
 
 	// Job 17
 	[Fact]
 	public void SplashLogoAndLoadingLeadOn()
 	{
-		SplashController splash = Add<SplashController>("splash");
+		Application.LoadLevel("splash");
+		Host.Frame();
+		SplashController splash = All<SplashController>().Single();
 		Host.Run(0.9f);
-		Assert.Empty(Host.LoadedScenes);
+		Assert.Single(Host.LoadedScenes);
 		Assert.Equal("Images/Splash/Splash", splash.splash.sprite.name);
 		Host.Run(0.2f);
-		Assert.Equal(new[] { "UI" }, Host.LoadedScenes);
+		Assert.Equal(new[] { "splash", "UI" }, Host.LoadedScenes);
 		Host.Run(0.2f);
 		Host.Send(All<LoadLevel>().Single().gameObject, "Load", "Theme");
 		Host.Run(0.5f);
@@ -487,16 +378,9 @@ public class MenuTests : GameTest
 
 		new GameObject("logo").AddComponent<LogoController>();
 		Host.Run(4.9f);
-		Assert.Single(Host.LoadedScenes);
-		Host.Run(0.2f);
 		Assert.Equal(2, Host.LoadedScenes.Count);
-
-		UILoading.SceneName = "game_load";
-		UILoading loading = Add<UILoading>("loading");
-		Host.Frame();
-		Assert.Equal("0%", loading.progressLabel.text);
-		Host.Run(0.1f);
-		Assert.Equal(new[] { "UI", "UI", "game_load", "ingame" }, Host.LoadedScenes);
+		Host.Run(0.2f);
+		Assert.Equal(3, Host.LoadedScenes.Count);
 		Assert.Empty(Errors());
 	}
 
@@ -552,6 +436,6 @@ public class MenuTests : GameTest
 		Host.Frame();
 		Host.Send(Add<TestGameController>("game").gameObject, "OnFail");
 		Host.Frame();
-		Assert.Equal(new[] { "LevelView", "SceneView", "SceneView" }, Host.LoadedScenes.Skip(4));
+		Assert.Equal(new[] { "LevelView", "SceneView", "SceneView" }, Host.LoadedScenes.Skip(5));
 	}
 }

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -50,27 +50,15 @@ public class ServerTests : GameTest
 		while (!done() && watch.ElapsedMilliseconds < 5000) Host.Frame();
 	}
 
-	// A popup as MainPanelController shows it: a parent with the panel body as its first child.
-	static GameObject Panel(string name)
-	{
-		GameObject panel = GameObject.Find(name + "/body").transform.parent.gameObject;
-		panel.SetActive(false);
-		return panel;
-	}
-
+	// A code typed into the redeem panel that the settings' redeem button opens.
 	static RedeemUser Redeem(string code)
 	{
-		RedeemUser user = new GameObject("redeem").AddComponent<RedeemUser>();
-		user.input = new GameObject("input").AddComponent<InputField>();
+		OpenSettings();
+		Host.Click(Play.Find("redeemButton"));
+		Host.Run(0.3f);
+		RedeemUser user = All<RedeemUser>().Single();
 		user.input.text = code;
-		user.loadingPanel = new GameObject("loading");
-		user.loadingPanel.SetActive(false);
-		user.finishPanel = Panel("finish");
-		user.failedPanel = Panel("failed");
-		user.redeemButton = new GameObject("redeembutton");
-		user.controller = new GameObject("panels").AddComponent<MainPanelController>();
-		Host.Frame();
-		user.StartQuery();
+		Host.Send(user.gameObject, "StartQuery");
 		Until(() => user.finishPanel.activeSelf || user.failedPanel.activeSelf);
 		return user;
 	}
@@ -120,40 +108,33 @@ public class ServerTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	static SwitchControl Switch(string name)
-	{
-		SwitchControl s = new GameObject(name).AddComponent<SwitchControl>();
-		s.image = s.gameObject.AddComponent<Image>();
-		s.defines = new Sprite[2];
-		return s;
-	}
-
 	[Fact]
-	public void RemoteConfigDrivesRedeemButtonAndUmeng()
+	public void FetchedConfigIsSavedAndDrivesRedeemButtonAndUmeng()
 	{
 		Serve();
 		new GameObject("config").AddComponent<ConfigUser>();
 		Until(() => AppConfig.Get().umeng);
-		SettingsController settings = new GameObject("settings").AddComponent<SettingsController>();
-		settings.sound = Switch("sound");
-		settings.effect = Switch("effect");
-		settings.redeemButton = new GameObject("redeembutton");
-		Host.Frame();
+		server.Stop();
+		server = null;
+		Reset();	// the next start, with the server down, reads the saved config
+		SettingsController settings = OpenSettings();
 		TDProxy.OnUse("bomb", 1);
 		Assert.False(settings.redeemButton.activeSelf);
-		Assert.Equal(new[] { "GA.Use(bomb,1,50)" }, Umeng.Analytics.Calls);
+		Assert.Contains("GA.Use(bomb,1,50)", Umeng.Analytics.Calls);
 		Assert.Empty(Errors());
 	}
 
+	// The splash loads the saved config, then asks the server for its platform's lines.
 	[Theory]
 	[InlineData(RuntimePlatform.IPhonePlayer, true, false)]
 	[InlineData(RuntimePlatform.Android, false, true)]
-	public void ConfigUserAsksForItsPlatform(RuntimePlatform platform, bool umeng, bool ad)
+	public void OnAPhoneTheSplashLoadsTheConfigAndAsksForItsPlatform(RuntimePlatform platform, bool umeng, bool ad)
 	{
 		Application.platform = platform;
-		AppConfig.LoadDefault();
-		Serve();
-		new GameObject("config").AddComponent<ConfigUser>();
+		File.WriteAllText(Application.persistentDataPath + "/config.data", "server=127.0.0.1\n");
+		server = GameServer.Start(9981, 9982, Lines);
+		Application.LoadLevel("splash");
+		Host.Frame();
 		Until(() => Flag("umeng") || Flag("ad"));
 		Assert.Equal(new[] { umeng, ad }, new[] { Flag("umeng"), Flag("ad") });
 		Assert.Empty(Errors());

@@ -39,9 +39,10 @@ namespace UnityEngine.UI
 	{
 		public string text = "";
 	}
-	public class InputField : Behaviour
+	// A MonoBehaviour as in Unity, so the host can type into it with SendMessage("set_text", value).
+	public class InputField : MonoBehaviour
 	{
-		public string text = "";
+		public string text { get; set; } = "";
 	}
 	// Host.Click invokes onClick while the button is enabled.
 	public class Button : Behaviour
