@@ -20,7 +20,7 @@ public abstract class GameTest : IDisposable
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
 		Runtime.runtime = null;
 		// The platform's config, pointed at the server stand-in on this machine.
-		typeof(AppConfig).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		ForgetConfig();
 		AppConfig.Get().InitWithString("server=127.0.0.1");
 		TalkingDataGA.Calls.Clear();
 		Umeng.Analytics.Calls.Clear();
@@ -39,6 +39,14 @@ public abstract class GameTest : IDisposable
 	protected static void StartLevel(int level)
 	{
 		Play.StartLevel(level);
+	}
+
+	/// <summary>
+	/// AppConfig keeps the loaded config in a private static with no way to clear it; the next Get loads it anew.
+	/// </summary>
+	protected static void ForgetConfig()
+	{
+		typeof(AppConfig).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>

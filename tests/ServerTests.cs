@@ -32,7 +32,7 @@ public class ServerTests : GameTest
 	// AppConfig and TalkinDataStarter keep their state in private statics with no way to clear it.
 	static void Reset()
 	{
-		typeof(AppConfig).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		ForgetConfig();
 		typeof(TalkinDataStarter).GetField("inited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
