@@ -326,6 +326,23 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
+	// Issue 14: a bomb that goes off in the frame a monster appears kills it with the others; the next wave comes.
+	[Fact]
+	public void BombInTheFrameAMonsterAppearsKillsItToo()
+	{
+		Begin(3);
+		Assert.True(RunUntil(() => Monsters().Length == 2, 10));
+		Press("prop_1");
+		Host.Run(1.32f);
+		int money = Current.money, alive = Monsters().Length;
+		MonsterSpawner.startTime -= 100;	// the wave's next monster falls due in the bomb's frame
+		Host.Frame();
+		Assert.Empty(Monsters());
+		Assert.Equal(money + (alive + 1) * MonsterType.MONSTERS[1][2], Current.money);
+		Assert.True(RunUntil(() => Current.WAVES == 2, 5));
+		Assert.Empty(Errors());
+	}
+
 	// Job 6: with none left, the shop opens and the game pauses; a purchase there shows in the counts.
 	[Fact]
 	public void EmptyPropOpensTheShop()

@@ -57,6 +57,7 @@ namespace UnityEngine
 				tap = null;
 				if (g != null) Deliver(g);
 			}
+			Each(null);	// what the fixed step and the tap made starts before any Update, as in Unity
 			Each("Update");
 			foreach (Coroutine c in cos.ToArray())
 			{
