@@ -4,14 +4,17 @@
 //   tap X Y               a touch at screen pixels
 //   click PATH [X Y]      a click on that object (at that point)
 //   send PATH METHOD [ARG] a UI button hook or an animation event
+//   key NAME              a key of the device (escape: the back key)
 //   wait SECONDS          let the game run
-// After each command it prints one line of game state, and each scene it is asked to load.
+// After each command it prints one line of game state, and each scene it is asked to load; it ends when the game quits.
+// PLAYER_DIR=DIR keeps the player's folder between runs (made when missing); without it each run has a new one.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,8 +25,11 @@ public static class Play
 	public static void Main(string[] args)
 	{
 		Host.SceneLoader = BuildScene;
-		// The player's folder is new each run; its config points the game at the server stand-in on this machine.
-		File.WriteAllText(Application.persistentDataPath + "/config.data", "server=127.0.0.1\n");
+		string dir = Environment.GetEnvironmentVariable("PLAYER_DIR");
+		if (!string.IsNullOrEmpty(dir)) Application.persistentDataPath = Directory.CreateDirectory(dir).FullName;
+		// A new player's config points the game at the server stand-in on this machine; a saved one stays.
+		string config = Application.persistentDataPath + "/config.data";
+		if (!File.Exists(config)) File.WriteAllText(config, "server=127.0.0.1\n");
 		if (args.Length > 0)
 		{
 			StartLevel(int.Parse(args[0]));
@@ -48,6 +54,11 @@ public static class Play
 				Console.WriteLine("error: " + e.Message);
 			}
 			Print();
+			if (Host.QuitCalled)
+			{
+				Console.WriteLine("quit");
+				return;
+			}
 		}
 	}
 
@@ -57,16 +68,20 @@ public static class Play
 		{
 			case "tap":
 				Host.Tap(new Vector3(F(w[1]), F(w[2]), 0));
-				Host.Frame();	// what the tap opened starts before the next command
+				Frame();	// what the tap opened starts before the next command
 				break;
 			case "click":
 				GameObject go = Find(w[1]);
 				Host.Click(go, w.Length > 3 ? new Vector3(F(w[2]), F(w[3]), 0) : (Vector3?)null);
-				Host.Frame();
+				Frame();
 				break;
 			case "send":
 				Host.Send(Find(w[1]), w[2], w.Length > 3 ? (object)w[3] : null);
-				Host.Frame();
+				Frame();
+				break;
+			case "key":
+				Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+				Frame();
 				break;
 			case "wait":
 				Host.Run(F(w[1]));
@@ -74,6 +89,13 @@ public static class Play
 			default:
 				throw new ArgumentException("unknown command " + w[0]);
 		}
+	}
+
+	// The frame a command runs takes a frame's real time, as on a device: a server's answer that comes meanwhile is seen in it.
+	static void Frame()
+	{
+		Thread.Sleep((int)(Host.FrameSeconds * 1000));
+		Host.Frame();
 	}
 
 	static float F(string s)

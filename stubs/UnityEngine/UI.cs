@@ -42,7 +42,9 @@ namespace UnityEngine.UI
 	// A MonoBehaviour as in Unity, so the host can type into it with SendMessage("set_text", value).
 	public class InputField : MonoBehaviour
 	{
-		public string text { get; set; } = "";
+		string value = "";
+		// Never null, as in Unity: no text is "".
+		public string text { get { return value; } set { this.value = value ?? ""; } }
 	}
 	// Host.Click invokes onClick while the button is enabled.
 	public class Button : Behaviour
