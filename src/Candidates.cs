@@ -127,13 +127,14 @@ public class Candidates : MonoBehaviour
  
     }
     /// <summary>
-    /// Passing false moves the first candidate back to its normal layers; this finds the child by
-    /// its clone name, so the prefab must be named "candidatetower_0".
+    /// Passing false after Start moves the first candidate back to its normal layers; this finds
+    /// the child by its clone name, so the prefab must be named "candidatetower_0".
     /// </summary>
     public void setForGreenhorn(bool isgreenhorn)
     {
         forgreenhorn = isgreenhorn;
-        if (!isgreenhorn)
+        // Before Start the clones do not exist yet, and Start then leaves the normal layers.
+        if (!isgreenhorn && candidates != null)
         {
             Transform tower = transform.Find("candidatetower_0(Clone)");
             SpriteRenderer spbody = tower.GetComponent<SpriteRenderer>();

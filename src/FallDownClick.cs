@@ -66,7 +66,7 @@ public class FallDownClick: MonoBehaviour{
 		if(downlength<0 ){
 			// Undoes the overshoot, e.g. 5 left and d = -8 gives downlength -3, so y moves back up
 			// by 3 and the item lands exactly at 0.
-			screenPos.y += downlength-d;
+			screenPos.y -= downlength;
 			downlength = 0;
 			dodown = true;
 			

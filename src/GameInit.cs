@@ -165,9 +165,9 @@ public class GameInit : MonoBehaviour {
 			fallTotal = 1;
 			Current.fallDownCount = fallTotal;
 			int ra = TaskData.TASK[Current.level][2];
-			// Values 0 to 99 are drawn, so a chance of ra gives ra+1 outcomes in 100; ra of 0
-			// still gives a 1 in 100 chance of a second bonus.
-			if(Random.Range(0,100) <= ra)
+			// Values 0 to 99 are drawn, so a chance of ra gives ra outcomes in 100; ra of 0
+			// gives no second bonus.
+			if(Random.Range(0,100) < ra)
 			{
 				fallTotal = 2;
 				Current.fallDownCount = fallTotal;
@@ -568,9 +568,9 @@ public class GameInit : MonoBehaviour {
 			}
 		}
 		 
-   		// Random.Range with ints excludes the upper bound, so the last collected cell (index x-1)
-   		// is never picked; with x of 1 the result is 0.
-   		int rand = Random.Range(0, x-1);
+   		// Random.Range with ints excludes the upper bound, so this picks one of the x collected
+   		// cells.
+   		int rand = Random.Range(0, x);
 		
 		int xx = cell[rand,0];
 		int yy = cell[rand,1];

@@ -170,10 +170,12 @@ public class Gun : MonoBehaviour
                 float v = rotationSpeed * Time.deltaTime;
                 if (moveDis.z < 1 && moveDis.z > 0)
                 {
+                    angle2 = 0;
                     shot(target);
                 }
                 else if (moveDis.z > -1 && moveDis.z < 0)
                 {
+                    angle2 = 0;
                     shot(target);
                 }
                 else if (moveDis.z >= 180 && moveDis.z <= 360 - v)

@@ -43,11 +43,10 @@ public class HPBar : MonoBehaviour {
     }
     public void  UpdateHP(int mValue)
     {
-        // Zero or below returns before scaling, so the bar keeps its last width.
+        // Zero or below shows an empty bar.
         if (mValue <= 0)
         {
             mValue = 0;
-            return;
         }
         // For example, 30 of 100 gives a width of 0.3.
         tForward.localScale = new Vector3(mValue / (float)MaxHP, 1, 0);

@@ -30,9 +30,9 @@ public class MenuInput : MonoBehaviour {
 	}
 	
 	public void onMenuClick(){
-		// int.Parse throws on empty or non-numeric text, and values of 0 or less are silently
-		// ignored.
-		int level=int.Parse(input.text);
+		// Empty or non-numeric text gives 0, and values of 0 or less are silently ignored.
+		int level;
+		int.TryParse(input.text, out level);
 		if(level>0){
 			// The field shows levels from 1 but Current.level is zero-based for indexing
 			// BgData.PATH and TowerData.

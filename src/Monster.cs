@@ -34,6 +34,10 @@ public class Monster : MonoBehaviour {
 	
 	bool boss=false;
 	
+	// Destroy waits for the frame's end: set by the first killing hit, so a second hit in that
+	// frame neither pays nor removes the monster again.
+	bool dead=false;
+	
 	public void setBoss(bool b){
 		boss=b;
 	}
@@ -77,7 +81,8 @@ public class Monster : MonoBehaviour {
 		hpBar.ShowHpBar();
 		startShowHP = Time.time;
 		hpBar.DelHp (PubData.PROP_REDUCE_HP);
-		if(hpBar.HP <= 0){
+		if(hpBar.HP <= 0 && !dead){
+			dead = true;
 			updateBonus (MonsterType.MONSTERS[type][2]);
 			destroyMonster ();
 		}
@@ -335,6 +340,10 @@ public class Monster : MonoBehaviour {
 			slowspeedtime = Time.time + TowerType.TOWERS[t][l][6];
 		}
 		if (hpBar.HP <= 0) {
+			if (dead) {
+				return;
+			}
+			dead = true;
 			updateBonus (MonsterType.MONSTERS [type] [2]);
 			destroyMonster ();
 		} else {

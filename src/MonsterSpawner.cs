@@ -196,11 +196,11 @@ public class MonsterSpawner : MonoBehaviour
 				if (m [5] == Current.WAVES && counts [j, i] < m [2] && ((Time.time - startTime) * 10 >= m [0] * 10 + counts [j, i] * m [1])) {
 					createMonster (m, j, i, false);
 				}
-				// Wave 0 marks the boss. bossCreate is set even when the delay has not passed, so
-				// the boss is never spawned later.
+				// Wave 0 marks the boss. bossCreate is set once its delay has passed and it is
+				// spawned, so it is spawned only once.
 				if (m [5] == 0 && boss == null && !bossCreate) {
-					bossCreate = true;
 					if ((Time.time - startTime) * 10 >= m [0] * 10) {
+						bossCreate = true;
 						boss = createMonster (m, j, i, true);
 					}
 				}

@@ -56,9 +56,10 @@ public class ThemeController : MonoBehaviour {
 			GameObject cell=(GameObject)Instantiate(themeCell);
 			ThemeCell cellController=cell.GetComponent<ThemeCell>();
 			cellController.setModel(model);
-			// Parented after setModel. SetParent keeps the world transform by default, and the
-			// scale is not reset here.
+			// Parented after setModel. SetParent keeps the world transform by default, so the
+			// local scale is reset to 1.
 			cell.transform.SetParent(pageContent);
+			cell.transform.localScale = new Vector3(1, 1, 1);
 		}
 	}
 	

@@ -13,7 +13,7 @@ public class TowerTrigger : MonoBehaviour {
         // Targets that entered before Start found the gun are queued and handed over here.
         if (undealList.Count > 0) {
             foreach (Transform trans in undealList) {
-                grns.addTransform(trans, false);
+                grns.addTransform(trans, trans != null && trans.gameObject.tag == "boss");
             }
             undealList.Clear();
         }

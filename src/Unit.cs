@@ -5,8 +5,8 @@ public class Unit : MonoBehaviour
     public bool isAbleAttacked;
 	private bool isPriority;
     /// <summary>
-    /// Keeps at most one priority unit. Setting true first clears the previous unit through its own
-    /// setter, then records this one.
+    /// Keeps at most one priority unit. Setting true first clears the previous unit, when it is
+    /// another, through its own setter, then records this one.
     /// </summary>
     public bool IsPriority
 	{
@@ -22,7 +22,7 @@ public class Unit : MonoBehaviour
             if (isPriority)
             {
                 Unit oldUnit = Runtime.getInstance().GetPriorityUnit();
-                if (oldUnit != null)
+                if (oldUnit != null && oldUnit != this)
                 {
                     oldUnit.IsPriority = false;
                 }

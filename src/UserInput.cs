@@ -112,6 +112,7 @@ public class UserInput : MonoBehaviour {
         TowerButton script = tower.GetComponent<TowerButton>();
         script.setid(y, x);
         script.setType(towertype);
+        towers.Add(tower);
     }
     /// <summary>
     /// Uses the cell from the most recent showcandidate.

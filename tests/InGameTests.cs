@@ -176,12 +176,24 @@ public class InGameTests : GameTest
 	}
 
 	// Job 2: a boss at the base costs 10 HP.
-	[Fact]
-	public void BossAtTheBaseCostsTen()
+	[Theory]
+	[InlineData(0)]
+	[InlineData(2)]	// a boss entry that waits 2 s into its wave
+	public void BossAtTheBaseCostsTen(int delay)
 	{
-		Begin(10);
-		Press("prop_0");
-		Assert.True(RunUntil(() => MonsterSpawner.boss != null, 10));
+		float[] entry = MonsterData.ENTER[9][0][0];
+		entry[0] = delay;
+		try
+		{
+			Begin(10);
+			Press("prop_0");
+			Assert.True(RunUntil(() => MonsterSpawner.boss != null, 10));
+			Assert.True(Time.time - MonsterSpawner.startTime >= delay);
+		}
+		finally
+		{
+			entry[0] = 0;
+		}
 		Assert.Equal(11, Current.TargetHP);
 		// A boss walks 70 / 8 px a second: it is set down at the base rather than walked there for minutes.
 		MonsterSpawner.boss.transform.position = All<TargetHP>()[0].transform.position + new Vector3(0.35f, 0.15f, 0);
@@ -478,6 +490,7 @@ public class InGameTests : GameTest
 		Vector3 at = WorldFunction.WorldToScreenPoint(fall.transform.position);
 		int[] cell = f.getCurrentCell(at.x, at.y);
 		Assert.Equal(PubData.CELL_PATH, Current.cells[cell[0]][cell[1]]);
+		Assert.Equal(Cell(cell[0], cell[1]).y, at.y, 0.01);	// the last step's overshoot is undone
 
 		Host.Tap(at);
 		Host.Run(0.6f);

@@ -165,8 +165,19 @@ public class MenuTests : GameTest
 		Host.Send(main.gameObject, "MoreGames");
 		Assert.Equal(new[] { "Init", "Login", "MoreGames" }, ChannelSdk.Calls);
 
-		Host.Send(main.gameObject, "onAdventureMode");
-		Host.Run(0.3f);
+		// The theme page's content scaled, as under a scaled canvas: the cells keep their own scale.
+		Transform content = All<UILoader>().Single().themeScene.GetComponent<ThemeController>().pageContent;
+		content.localScale = new Vector3(2, 2, 1);
+		try
+		{
+			Host.Send(main.gameObject, "onAdventureMode");
+			Host.Run(0.3f);
+		}
+		finally
+		{
+			content.localScale = new Vector3(1, 1, 1);
+		}
+		Assert.All(All<ThemeCell>(), c => Assert.Equal(new Vector3(1, 1, 1), c.transform.localScale));
 		Assert.Empty(All<MainUI>());
 		PageView pages = All<PageView>().Single();
 		Host.Click(pages.leftButton.gameObject);
