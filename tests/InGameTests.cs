@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The in-game scene (issue 3): one test per job, driven as a player would, then the rules the jobs rest on.
+/// The in-game scene: one test per feature, driven as a player would, then the rules they rest on.
 /// </summary>
 public class InGameTests : GameTest
 {
@@ -101,7 +101,7 @@ public class InGameTests : GameTest
 		return cells;
 	}
 
-	// Job 1: the grid, paths, blocks, preset towers, base and entrances; money, waves, props, level; the countdown.
+	// The grid, paths, blocks, preset towers, base and entrances; money, waves, props, level; the countdown.
 	[Theory]
 	[InlineData(6)]	// a preset tower
 	[InlineData(9)]	// two entrances
@@ -140,7 +140,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 2: waves on their timers; monsters walk to the base, each costs 1 HP; at 0 HP the round is lost.
+	// Waves on their timers; monsters walk to the base, each costs 1 HP; at 0 HP the round is lost.
 	[Fact]
 	public void WavesWalkToTheBaseUntilTheRoundIsLost()
 	{
@@ -175,7 +175,7 @@ public class InGameTests : GameTest
 		Assert.Equal(10, Current.TargetHP);
 	}
 
-	// Job 2: a boss at the base costs 10 HP.
+	// A boss at the base costs 10 HP.
 	[Theory]
 	[InlineData(0)]
 	[InlineData(2)]	// a boss entry that waits 2 s into its wave
@@ -203,7 +203,7 @@ public class InGameTests : GameTest
 		Assert.Equal(0, Current.GAME_STATUS);
 	}
 
-	// Job 3: tap an empty cell, take a tower: built and charged; a path cell gets the forbidden marker.
+	// Tap an empty cell, take a tower: built and charged; a path cell gets the forbidden marker.
 	[Fact]
 	public void TappingACellBuildsTheChosenTower()
 	{
@@ -222,7 +222,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 3: the random tower costs TOWER_RANDOM_PRICE and becomes one of the level's towers after its animation.
+	// The random tower costs TOWER_RANDOM_PRICE and becomes one of the level's towers after its animation.
 	[Fact]
 	public void RandomTowerTurnsIntoALevelTower()
 	{
@@ -237,7 +237,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 4: the range trigger hands monsters to the gun, which turns and fires; hits slow, kills pay.
+	// The range trigger hands monsters to the gun, which turns and fires; hits slow, kills pay.
 	[Fact]
 	public void TowersShootSlowAndKillMonsters()
 	{
@@ -257,7 +257,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 4: a tapped block becomes the priority target; destroyed, it frees its cells or leaves towers.
+	// A tapped block becomes the priority target; destroyed, it frees its cells or leaves towers.
 	[Fact]
 	public void TappedBlocksAreShotAndFreeTheirCellsOrLeaveTowers()
 	{
@@ -282,7 +282,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 5: a tower's menu upgrades at the next level's price and sells for a refund that frees the cell.
+	// A tower's menu upgrades at the next level's price and sells for a refund that frees the cell.
 	[Fact]
 	public void TowerMenuUpgradesAndSells()
 	{
@@ -308,7 +308,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 6: freeze stops monsters, the bomb kills them, heal adds 1 HP; each use comes off the saved counts.
+	// Freeze stops monsters, the bomb kills them, heal adds 1 HP; each use comes off the saved counts.
 	[Fact]
 	public void PropsFreezeBombAndHeal()
 	{
@@ -338,7 +338,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Issue 14: a bomb that goes off in the frame a monster appears kills it with the others; the next wave comes.
+	// A bomb that goes off in the frame a monster appears kills it with the others; the next wave comes.
 	[Fact]
 	public void BombInTheFrameAMonsterAppearsKillsItToo()
 	{
@@ -355,7 +355,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 6: with none left, the shop opens and the game pauses; a purchase there shows in the counts.
+	// With none left, the shop opens and the game pauses; a purchase there shows in the counts.
 	[Fact]
 	public void EmptyPropOpensTheShop()
 	{
@@ -376,7 +376,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 6 rules: props wait for the countdown, and a use runs out before the next one starts.
+	// Props wait for the countdown, and a use runs out before the next one starts.
 	[Fact]
 	public void PropsWaitForTheCountdownAndTheirOwnEnd()
 	{
@@ -392,7 +392,7 @@ public class InGameTests : GameTest
 		Assert.Equal(1, AppModel.Get().propCounts[0]);
 	}
 
-	// Job 7: pause, 2x speed, and the menu with resume, restart and exit.
+	// Pause, 2x speed, and the menu with resume, restart and exit.
 	[Fact]
 	public void PauseSpeedAndMenu()
 	{
@@ -436,7 +436,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 8: the last wave cleared opens the result with the task's result and the trophy, and leads on.
+	// The last wave cleared opens the result with the task's result and the trophy, and leads on.
 	[Theory]
 	[InlineData(3, true, false, true)]	// blocks cleared
 	[InlineData(3, false, true, false)]	// blocks left, the base hit
@@ -477,7 +477,7 @@ public class InGameTests : GameTest
 		Assert.Equal(tasked, AppModel.Get().levels[level - 1].taskFinished);
 	}
 
-	// Job 9: on a collect-task level the bonus falls onto the path in its wave; caught, it finishes the task.
+	// On a collect-task level the bonus falls onto the path in its wave; caught, it finishes the task.
 	[Fact]
 	public void FallingBonusCaughtFinishesTheTask()
 	{
@@ -503,7 +503,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 10: level 1's tutorial builds and upgrades a tower, then the new-tower popup; closing it starts the waves.
+	// Level 1's tutorial builds and upgrades a tower, then the new-tower popup; closing it starts the waves.
 	[Fact]
 	public void TutorialEndsInTheNewTowerPopup()
 	{
@@ -532,7 +532,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 10: a level that brings a new tower shows it first; the waves wait until the popup is closed.
+	// A level that brings a new tower shows it first; the waves wait until the popup is closed.
 	[Fact]
 	public void NewTowerPopupHoldsTheWaves()
 	{
@@ -553,7 +553,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Issue 8: a restart during a freeze leaves no freeze behind; the new round sends its waves.
+	// A restart during a freeze leaves no freeze behind; the new round sends its waves.
 	[Fact]
 	public void RestartDuringAFreezeStillSendsWaves()
 	{
@@ -566,7 +566,7 @@ public class InGameTests : GameTest
 		Assert.Equal(1, Current.WAVES);
 	}
 
-	// Issue 8: a second bonus falls in its own wave, also beside the first in one wave; both land and are caught.
+	// A second bonus falls in its own wave, also beside the first in one wave; both land and are caught.
 	[Theory]
 	[InlineData(49)]	// the second bonus in wave 1, the first in wave 2
 	[InlineData(28)]	// both in wave 2
@@ -589,7 +589,7 @@ public class InGameTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Issue 8: a win with the base healed past its starting HP is saved as perfect, from either result button.
+	// A win with the base healed past its starting HP is saved as perfect, from either result button.
 	[Theory]
 	[InlineData("continue")]
 	[InlineData("next")]
@@ -605,7 +605,7 @@ public class InGameTests : GameTest
 		Assert.True(AppModel.Get().levels[2].perfected);
 	}
 
-	// Issue 8: a tap on any cell of a 2- or 4-cell block marks that block.
+	// A tap on any cell of a 2- or 4-cell block marks that block.
 	[Theory]
 	[InlineData(4, 9, 4, 8)]	// the right cell of a 2-cell block
 	[InlineData(5, 11, 4, 10)]	// the far cell of a 4-cell block
@@ -617,7 +617,7 @@ public class InGameTests : GameTest
 		Assert.DoesNotContain(Host.Objects, o => o.name == "forbidden(Clone)");
 	}
 
-	// Job 3 rule: a tower is built only when its price is at hand.
+	// A tower is built only when its price is at hand.
 	[Theory]
 	[InlineData(129, false)]
 	[InlineData(130, true)]
@@ -630,7 +630,7 @@ public class InGameTests : GameTest
 		Assert.Equal(built ? 0 : money, Current.money);
 	}
 
-	// Job 5 rule: an upgrade needs its price and stops at level 2.
+	// An upgrade needs its price and stops at level 2.
 	[Fact]
 	public void UpgradeNeedsItsPriceAndStopsAtTheTop()
 	{

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 4: saved progress, finishing and losing a level, and the menu screens, through their scripts.
+/// Saved progress, finishing and losing a level, and the menu screens, through their scripts.
 /// Every scene is built as examples/Play builds it.
 /// </summary>
 public class MenuTests : GameTest
@@ -53,7 +53,6 @@ public class MenuTests : GameTest
 		return Play.Wire(new GameObject(name).AddComponent<T>());
 	}
 
-	// Job 11
 	[Fact]
 	public void ProgressStartsFromDefaultsAndIsSaved()
 	{
@@ -83,7 +82,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new object[] { false, true, false, true, 2 }, new object[] { level.locked, level.finished, level.perfected, level.taskFinished, level.collectedCount });
 	}
 
-	// Job 12: level 3 won with three towers, then its next level left from the in-game menu.
+	// Level 3 won with three towers, then its next level left from the in-game menu.
 	[Fact]
 	public void ResultsAndMenuCompleteReplayAndLeaveALevel()
 	{
@@ -151,7 +150,6 @@ public class MenuTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// Job 13
 	[Fact]
 	public void MainScreenLeadsToThemesAndTheirLevelCards()
 	{
@@ -218,7 +216,6 @@ public class MenuTests : GameTest
 		Assert.Equal(100, AppModel.Get().gems);
 	}
 
-	// Job 14
 	[Fact]
 	public void LevelCardsShowTheThemesLevelsAndStartAnOpenOne()
 	{
@@ -288,7 +285,6 @@ public class MenuTests : GameTest
 		Assert.Equal(result == "unlocked", index > 0 && !Reload().levels[index].locked);
 	}
 
-	// Job 15
 	// The main screen's shop, on a channel without the login reward.
 	static PropShop Shop()
 	{
@@ -339,7 +335,6 @@ public class MenuTests : GameTest
 		Assert.Equal(!sold, shop.notEnoughGemsPanel.activeSelf);
 	}
 
-	// Job 16
 	[Fact]
 	public void SettingsSwitchesAreSavedAndTheMusicFollows()
 	{
@@ -370,7 +365,6 @@ public class MenuTests : GameTest
 		Assert.False(OpenSettings().redeemButton.activeSelf);
 	}
 
-	// Job 17
 	[Fact]
 	public void SplashLogoAndLoadingLeadOn()
 	{

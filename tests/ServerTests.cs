@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5: redeem codes and remote config against the server stand-in on loopback, analytics
+/// Redeem codes and remote config against the server stand-in on loopback, analytics
 /// through the SDK stand-ins, the Android helpers, and AppConfig's and TDProxy's rules.
 /// </summary>
 public class ServerTests : GameTest
