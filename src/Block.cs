@@ -24,23 +24,19 @@ public class Block : MonoBehaviour
 	/// </summary>
 	private bool dead;
 
-	public Block()
-	{
-	}
-	
 	private void Start()
 	{	
 		this.explosion = this.transform.Find("explosion");	
 		towerbg = GameObject.Find ("towers").transform;
 
-		this.hpBar = base.GetComponent<HPBar>();		
+		this.hpBar = GetComponent<HPBar>();		
 		// setHP must run before Start, or the bar starts at zero.
 		this.hpBar.InitHp(MAXHP, MAXHP);
 
-		this.unit = base.GetComponent<Unit>();
-		this.unit.priorityAction = new System.Action<bool>(this.Priority);
+		this.unit = GetComponent<Unit>();
+		this.unit.priorityAction = this.Priority;
 		
-		ButtonEventListener.GetLister(base.gameObject).OnClick = new ButtonEventListener.ButtonEvent(this.SelectBlock);
+		ButtonEventListener.GetLister(gameObject).OnClick = this.SelectBlock;
 		dead = false;
 	}
 	
@@ -75,7 +71,7 @@ public class Block : MonoBehaviour
 		int bonus = mon;
 		Current.money += bonus;
 		GameInit.updateMoney();
-		UnityEngine.Object bsource = (UnityEngine.GameObject)Resources.Load (PubData.OTHERS_PREFAB+"bonus", typeof(GameObject));
+		UnityEngine.Object bsource = Resources.Load (PubData.OTHERS_PREFAB+"bonus", typeof(GameObject));
 		GameObject prefab = UnityEngine.Object.Instantiate(bsource, explosion.position, explosion.rotation) as GameObject;
 		Sprite[] cgys = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"fontnumber");
 		SpriteRenderer hundred = prefab.transform.Find ("diaoqian/0").GetComponent<SpriteRenderer>();
@@ -112,8 +108,8 @@ public class Block : MonoBehaviour
 			// Row layout used here: [0]=y, [1]=x, [2]=object type, [4]=only flag, and from [5] on
 			// the tower types to choose from.
 			int object_type = BgData.BLOCKS [Current.level] [blockindex] [2];
-			int y = (int)BgData.BLOCKS [Current.level] [blockindex] [0];
-			int x = (int)BgData.BLOCKS [Current.level] [blockindex] [1];
+			int y = BgData.BLOCKS [Current.level] [blockindex] [0];
+			int x = BgData.BLOCKS [Current.level] [blockindex] [1];
 			updateBonus(MonsterType.BLOCKS_VALUE[Current.theme][object_type][1]);
 
 			int only = BgData.BLOCKS [Current.level] [blockindex] [4];
@@ -158,7 +154,7 @@ public class Block : MonoBehaviour
 			return;
 		}
 		// The hit effect only plays while the block survives; a killing hit returns earlier.
-		UnityEngine.Object source = (UnityEngine.GameObject)Resources.Load(PubData.HONGJIE_PREFAB+"attacked/attached_"+type, typeof(GameObject));
+		UnityEngine.Object source = Resources.Load(PubData.HONGJIE_PREFAB+"attacked/attached_"+type, typeof(GameObject));
 		UnityEngine.GameObject newObject = UnityEngine.Object.Instantiate(source, explosion.position, explosion.rotation) as GameObject;
 
 		f.addToParent(transform, newObject.transform);
@@ -178,7 +174,7 @@ public class Block : MonoBehaviour
 	}
 
 	private GameObject addPrefab(string pre, Transform p, int y, int x){
-		UnityEngine.Object source = (UnityEngine.GameObject)Resources.Load (PubData.TOWER_PREFAB+pre, typeof(GameObject));	
+		UnityEngine.Object source = Resources.Load (PubData.TOWER_PREFAB+pre, typeof(GameObject));	
 		// Cell centre in screen space: e.g. x=2 gives INITX + 2.5*CWIDTH.
 		var newObject = UnityEngine.Object.Instantiate (source, WorldFunction.ScreenPointToWorld (new Vector3 (PubData.INITX + PubData.CWIDTH / 2 + PubData.CWIDTH * x,
 		                                                                                                   PubData.INITY + PubData.CHEIGHT / 2 + PubData.CHEIGHT * y, 0)), transform.rotation) as GameObject;
@@ -194,7 +190,7 @@ public class Block : MonoBehaviour
 		// block is gone.
 		if (Current.BLOCK_COUNT == 0 && TaskData.TASK[Current.level][0] == 0) {
 			Current.taskFinish = true; 
-			UnityEngine.Object tsource = (UnityEngine.GameObject)Resources.Load (PubData.HONGJIE_PREFAB + "zhangaiqingchu/zhangaiqingchu", typeof(GameObject));	
+			UnityEngine.Object tsource = Resources.Load (PubData.HONGJIE_PREFAB + "zhangaiqingchu/zhangaiqingchu", typeof(GameObject));	
 			var newObject = UnityEngine.Object.Instantiate (tsource, new Vector3 (0, 0, 0), new Quaternion (0, 0, 0, 0)) as GameObject;	
 			if(Current.sound){
 				AudioSource new_audio = newObject.GetComponent<AudioSource>();
@@ -208,9 +204,9 @@ public class Block : MonoBehaviour
 		// The count must drop before the check so the final block sets taskFinish.
 		Current.BLOCK_COUNT--;
 		checkBlockCount();
-		UnityEngine.Object source = (UnityEngine.GameObject)Resources.Load(PubData.MONSTER_PREFAB+"death_small", typeof(GameObject));
+		UnityEngine.Object source = Resources.Load(PubData.MONSTER_PREFAB+"death_small", typeof(GameObject));
 		GameObject newObject = UnityEngine.Object.Instantiate(source, explosion.position, transform.rotation) as GameObject;
-		UnityEngine.Object.Destroy(base.gameObject);		
+		UnityEngine.Object.Destroy(gameObject);		
 	}
 	
 	public bool isPriority()

@@ -202,8 +202,8 @@ public class GameInit : MonoBehaviour {
 			if(index != -1)//出现新防御塔
 			{
 				GameObject prefab = Resources.Load(PubData.TORRIREN_PREFAB+"newtower/newTower",typeof(GameObject)) as GameObject;
-				GameObject gameObject = (GameObject)GameObject.Instantiate(prefab,WorldFunction.ScreenPointToWorld(new Vector3(0,0,0)),new Quaternion(0,0,0,0)) as GameObject;
-				NewTowerController NTC = gameObject.GetComponent<NewTowerController>() as NewTowerController;
+				GameObject gameObject = GameObject.Instantiate(prefab,WorldFunction.ScreenPointToWorld(new Vector3(0,0,0)),new Quaternion(0,0,0,0)) as GameObject;
+				NewTowerController NTC = gameObject.GetComponent<NewTowerController>();
 				NTC.open(index);
 			}		
 			else //没有出现新防御塔
@@ -223,7 +223,7 @@ public class GameInit : MonoBehaviour {
 		
 		if(Current.music){
 			GameObject prefab_music = Resources.Load(PubData.SOUNDS_PREFAB+"bg"+Current.theme,typeof(GameObject)) as GameObject;
-			GameObject music = (GameObject)GameObject.Instantiate(prefab_music,new Vector3(0,0,0),new Quaternion(0,0,0,0)) as GameObject;
+			GameObject music = GameObject.Instantiate(prefab_music,new Vector3(0,0,0),new Quaternion(0,0,0,0)) as GameObject;
 		}
 	}
 	
@@ -235,7 +235,7 @@ public class GameInit : MonoBehaviour {
 		bg = GameObject.Find("background");
 		
 		GameObject backgroundPrefab = Resources.Load(PubData.CELL_PREFAB+"theme_"+Current.theme+"/bg_0",typeof(GameObject)) as GameObject;
-		GameObject bgObj = (GameObject)GameObject.Instantiate(backgroundPrefab,new Vector3(0,0,0),transform.rotation) as GameObject;
+		GameObject bgObj = GameObject.Instantiate(backgroundPrefab,new Vector3(0,0,0),transform.rotation) as GameObject;
 		f.addToParent(bg.transform, bgObj.transform);
 		
 		cover = GameObject.Find("cover");
@@ -254,7 +254,7 @@ public class GameInit : MonoBehaviour {
 		bp.y -= PubData.VerticleOffset*0.01f;
 		bb.transform.position = bp;
 		
-		finish = finishgo.GetComponent<Animator>() as Animator;
+		finish = finishgo.GetComponent<Animator>();
 		
 		int i=0;
 		int stx=0,sty=0;
@@ -323,7 +323,7 @@ public class GameInit : MonoBehaviour {
 				// Towers are centred in their cell by adding half a cell; obstacles are placed at
 				// the cell corner.
 				GameObject go = addPrefab(PubData.TOWER_PREFAB+"tower_"+s[2],bg.transform,PubData.INITY + PubData.CHEIGHT/2 + PubData.CHEIGHT * s[0],PubData.INITX + PubData.CWIDTH/2 + PubData.CWIDTH * s[1]);
-				TowerButton tb = go.GetComponent<TowerButton>() as TowerButton;
+				TowerButton tb = go.GetComponent<TowerButton>();
 				tb.setid(s[0],s[1]);
 				tb.setType(s[2]);
 			}
@@ -349,7 +349,7 @@ public class GameInit : MonoBehaviour {
 				
 				
 				GameObject go = addPrefab(PubData.CELL_PREFAB+"theme_"+Current.theme+"/block_"+s[2],bg.transform,PubData.INITY + PubData.CHEIGHT * s[0] ,PubData.INITX + PubData.CWIDTH * s[1]);
-				Block block = go.GetComponent<Block>() as Block;
+				Block block = go.GetComponent<Block>();
 				block.setHP(s[3]);
 				block.setIndex(blockindex);
 				f.addToParent(bg.transform, go.transform);
@@ -362,29 +362,29 @@ public class GameInit : MonoBehaviour {
 		GameObject targetPrefab = Resources.Load(PubData.CELL_PREFAB+"target_"+BgData.GAME_INIT[level][3],typeof(GameObject)) as GameObject;
 		// Screen positions use the column for x and the row for y, the reverse of the cells index
 		// order.
-		GameObject target = (GameObject)GameObject.Instantiate(targetPrefab,WorldFunction.ScreenPointToWorld(new Vector3(PubData.INITX+PubData.CWIDTH * Current.TARGET[0,1],PubData.INITY+PubData.CHEIGHT * Current.TARGET[0,0],0)),transform.rotation) as GameObject;
+		GameObject target = GameObject.Instantiate(targetPrefab,WorldFunction.ScreenPointToWorld(new Vector3(PubData.INITX+PubData.CWIDTH * Current.TARGET[0,1],PubData.INITY+PubData.CHEIGHT * Current.TARGET[0,0],0)),transform.rotation) as GameObject;
 		f.addToParent(bg.transform, target.transform);
 		
 		//GENERATOR
 		for(int j=0;j<BgData.PATH[Current.level].Length;j++)
 		{
 			GameObject entrancePrefab = Resources.Load(PubData.MONSTER_PREFAB+"comegate",typeof(GameObject)) as GameObject;
-			GameObject generator = (GameObject)GameObject.Instantiate(entrancePrefab,WorldFunction.ScreenPointToWorld(new Vector3(PubData.INITX + PubData.CWIDTH*Current.ENTER[j,1],PubData.INITY + PubData.CHEIGHT*Current.ENTER[j,0],1)),transform.rotation) as GameObject;
+			GameObject generator = GameObject.Instantiate(entrancePrefab,WorldFunction.ScreenPointToWorld(new Vector3(PubData.INITX + PubData.CWIDTH*Current.ENTER[j,1],PubData.INITY + PubData.CHEIGHT*Current.ENTER[j,0],1)),transform.rotation) as GameObject;
 			f.addToParent(bg.transform, generator.transform);
 		}
 		
 		//金钱
 		for(int j=0;j<5;j++)
 		{
-			moneysprite[j] = GameObject.Find("top/money_"+j).GetComponent<SpriteRenderer>() as SpriteRenderer;
+			moneysprite[j] = GameObject.Find("top/money_"+j).GetComponent<SpriteRenderer>();
 		}
 		
 		//波数
 		for(int j=0;j<4;j++)
 		{
-			wavesprite[j] = GameObject.Find("top/monster_wave/monster_"+j).GetComponent<SpriteRenderer>() as SpriteRenderer;
+			wavesprite[j] = GameObject.Find("top/monster_wave/monster_"+j).GetComponent<SpriteRenderer>();
 		}
-		wavesprite[4] = GameObject.Find("top/pausing").GetComponent<SpriteRenderer>() as SpriteRenderer;
+		wavesprite[4] = GameObject.Find("top/pausing").GetComponent<SpriteRenderer>();
 		wavesobj = GameObject.Find("top/monster_wave");
 		
 		Sprite[] font_top = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"font_top");
@@ -403,10 +403,10 @@ public class GameInit : MonoBehaviour {
 			Transform propobj = GameObject.Find("prop_"+j).transform;
 			// Each item takes four slots: the icon, the tens and ones count digits, and the count
 			// background.
-			propsprite[j*4] = propobj.GetComponent<SpriteRenderer>() as SpriteRenderer;
-			propsprite[j*4+1] = propobj.Find("count_0").GetComponent<SpriteRenderer>() as SpriteRenderer;
-			propsprite[j*4+2] = propobj.Find("count_1").GetComponent<SpriteRenderer>() as SpriteRenderer;
-			propsprite[j*4+3] = propobj.Find("propnumbg").GetComponent<SpriteRenderer>() as SpriteRenderer;
+			propsprite[j*4] = propobj.GetComponent<SpriteRenderer>();
+			propsprite[j*4+1] = propobj.Find("count_0").GetComponent<SpriteRenderer>();
+			propsprite[j*4+2] = propobj.Find("count_1").GetComponent<SpriteRenderer>();
+			propsprite[j*4+3] = propobj.Find("propnumbg").GetComponent<SpriteRenderer>();
 		}
 		
 		//菜单关卡数字
@@ -458,7 +458,7 @@ public class GameInit : MonoBehaviour {
 	private GameObject addPrefab(string pre, Transform p,int y, int x)
 	{
 		GameObject Prefab = Resources.Load(pre,typeof(GameObject)) as GameObject;
-		GameObject go = (GameObject)GameObject.Instantiate(Prefab,WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)),transform.rotation) as GameObject;
+		GameObject go = GameObject.Instantiate(Prefab,WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)),transform.rotation) as GameObject;
 		f.addToParent(p, go.transform);
 		return go;
 	}
@@ -474,7 +474,7 @@ public class GameInit : MonoBehaviour {
 		
 		vec3 = WorldFunction.ScreenPointToWorld(vec3);
 		
-		GameObject path = (GameObject)GameObject.Instantiate(pathPrefab,vec3,transform.rotation) as GameObject;
+		GameObject path = GameObject.Instantiate(pathPrefab,vec3,transform.rotation) as GameObject;
 		f.addToParent(bg.transform, path.transform);
 	}
 	
@@ -528,7 +528,7 @@ public class GameInit : MonoBehaviour {
 	}
 	
 	void fallobjectMove(GameObject fallObject){
-		FallDownClick FDC = fallObject.GetComponent<FallDownClick>() as FallDownClick;
+		FallDownClick FDC = fallObject.GetComponent<FallDownClick>();
 		FDC.move(-25);
 	}
 	
@@ -578,7 +578,7 @@ public class GameInit : MonoBehaviour {
 		// The bonus is spawned SHEIGHT above its cell centre; setTop and the per-frame move(-25)
 		// bring it down onto the path.
 		GameObject fallObject = fallObjects[fallCount-1] = addPrefab(PubData.TORRIREN_PREFAB+"diaoluo/"+TaskData.TASK[Current.level][1],bg.transform,PubData.INITY + PubData.CHEIGHT*(xx)+PubData.CHEIGHT/2+PubData.SHEIGHT,PubData.INITX + PubData.CWIDTH*(yy)+PubData.CWIDTH/2);
-		FallDownClick FDC = fallObject.GetComponent<FallDownClick>() as FallDownClick;
+		FallDownClick FDC = fallObject.GetComponent<FallDownClick>();
 		FDC.setTop(PubData.SHEIGHT);
 	}
 	
@@ -598,9 +598,9 @@ public class GameInit : MonoBehaviour {
 				GameObject failuntask = GameObject.Find("finish/body/f_win");
 				failuntask.SetActive(false);
 				
-				SpriteRenderer tasktext = GameObject.Find("finish/body/f_fail/f_fail_text").GetComponent<SpriteRenderer>() as SpriteRenderer;
+				SpriteRenderer tasktext = GameObject.Find("finish/body/f_fail/f_fail_text").GetComponent<SpriteRenderer>();
 				int rand = Random.Range(0,3);
-				Sprite sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"finish/f_fail_"+rand) as Sprite;
+				Sprite sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"finish/f_fail_"+rand);
 				tasktext.sprite = sprite;
 				break;
 			case 2://通关
@@ -618,21 +618,21 @@ public class GameInit : MonoBehaviour {
 				
 				// A base that lost any HP gets the copper trophy instead of the default.
 				if(Current.TargetHP < BgData.GAME_INIT[level][4]){//铜牌
-					SpriteRenderer jiangbei = GameObject.Find("finish/body/f_win/jiangbei2/jiangbei2").GetComponent<SpriteRenderer>() as SpriteRenderer;
-					Sprite copper = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"finish/f_win_copper") as Sprite;
+					SpriteRenderer jiangbei = GameObject.Find("finish/body/f_win/jiangbei2/jiangbei2").GetComponent<SpriteRenderer>();
+					Sprite copper = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"finish/f_win_copper");
 					jiangbei.sprite = copper;
 				}
-				Sprite[] num = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"finish/f_win_num") as Sprite[];
+				Sprite[] num = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"finish/f_win_num");
 				if(Current.levelShow < 10){
-					SpriteRenderer num_one = GameObject.Find("finish/body/f_win/f_win_level_bg/f_win_num_0").GetComponent<SpriteRenderer>() as SpriteRenderer;
+					SpriteRenderer num_one = GameObject.Find("finish/body/f_win/f_win_level_bg/f_win_num_0").GetComponent<SpriteRenderer>();
 					GameObject num_two = GameObject.Find("finish/body/f_win/f_win_level_bg/f_win_num_1");
 					
 					num_one.sprite = num[Current.levelShow];
 					num_two.SetActive(false);
 				}
 				else{
-					SpriteRenderer num_one = GameObject.Find("finish/body/f_win/f_win_level_bg/f_win_num_0").GetComponent<SpriteRenderer>() as SpriteRenderer;
-					SpriteRenderer num_two = GameObject.Find("finish/body/f_win/f_win_level_bg/f_win_num_1").GetComponent<SpriteRenderer>() as SpriteRenderer;
+					SpriteRenderer num_one = GameObject.Find("finish/body/f_win/f_win_level_bg/f_win_num_0").GetComponent<SpriteRenderer>();
+					SpriteRenderer num_two = GameObject.Find("finish/body/f_win/f_win_level_bg/f_win_num_1").GetComponent<SpriteRenderer>();
 					
 					num_one.sprite = num[Current.levelShow/10];
 					num_two.sprite = num[Current.levelShow%10];
@@ -646,19 +646,19 @@ public class GameInit : MonoBehaviour {
 	
 	public static void updateProps()
 	{
-		Sprite[] font_top = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"fontnumber") as Sprite[];
+		Sprite[] font_top = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"fontnumber");
 		Sprite sprite;
 		// A count of 0 swaps in the empty item icon and hides the digits; otherwise the count
 		// shows as two digits, which holds for counts 0 to 99.
 		if(Current.PROP_0 == 0){
-			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_0_0") as Sprite;
+			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_0_0");
 			propsprite[0].sprite = sprite;
 			propsprite[1].gameObject.SetActive(false);
 			propsprite[2].gameObject.SetActive(false);
 			propsprite[3].gameObject.SetActive(false);
 		}
 		else{
-			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_0_1") as Sprite;
+			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_0_1");
 			propsprite[0].sprite = sprite;
 			propsprite[1].gameObject.SetActive(true);
 			propsprite[2].gameObject.SetActive(true);
@@ -668,14 +668,14 @@ public class GameInit : MonoBehaviour {
 		}
 		
 		if(Current.PROP_1 == 0){
-			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_1_0") as Sprite;
+			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_1_0");
 			propsprite[4].sprite = sprite;
 			propsprite[5].gameObject.SetActive(false);
 			propsprite[6].gameObject.SetActive(false);
 			propsprite[7].gameObject.SetActive(false);
 		}
 		else{
-			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_1_1") as Sprite;
+			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_1_1");
 			propsprite[4].sprite = sprite;
 			propsprite[5].gameObject.SetActive(true);
 			propsprite[6].gameObject.SetActive(true);
@@ -685,14 +685,14 @@ public class GameInit : MonoBehaviour {
 		}
 		
 		if(Current.PROP_2 == 0){
-			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_2_0") as Sprite;
+			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_2_0");
 			propsprite[8].sprite = sprite;
 			propsprite[9].gameObject.SetActive(false);
 			propsprite[10].gameObject.SetActive(false);
 			propsprite[11].gameObject.SetActive(false);
 		}
 		else{
-			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_2_1") as Sprite;
+			sprite = Resources.Load<Sprite>(PubData.PUBLIC_SPRITE+"prop_2_1");
 			propsprite[8].sprite = sprite;
 			propsprite[9].gameObject.SetActive(true);
 			propsprite[10].gameObject.SetActive(true);
@@ -706,7 +706,7 @@ public class GameInit : MonoBehaviour {
 	
 	public static void updateMoney()
 	{
-		Sprite[] font_top = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"font_top") as Sprite[];
+		Sprite[] font_top = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"font_top");
 		// Money shows with as many digits as it has, up to five; for example 305 sets 3, 0, 5 and
 		// hides slots 3 and 4.
 		if(Current.money < 10){
@@ -760,7 +760,7 @@ public class GameInit : MonoBehaviour {
 	
 	public static void updateWavs()
 	{
-		Sprite[] font_top = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"font_top") as Sprite[];
+		Sprite[] font_top = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"font_top");
 		// Waves under 10 only set the ones digit; the tens slot is not cleared here.
 		if(Current.WAVES > 9){
 			wavesprite[0].sprite = font_top[Current.WAVES/10];

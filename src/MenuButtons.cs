@@ -7,7 +7,7 @@ public class MenuButtons : MonoBehaviour {
 	
 	void Start () {
 		menuanim = GameObject.Find("menu/menu/Panel").GetComponent<Animator>();
-		ButtonEventListener.GetLister(gameObject).OnClick = new ButtonEventListener.ButtonEvent(buttonClick);
+		ButtonEventListener.GetLister(gameObject).OnClick = buttonClick;
 	}
 	
 	void buttonClick(GameObject go) {

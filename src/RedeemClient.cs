@@ -39,7 +39,7 @@ public class RedeemClient
         {
             lock (queue)
             {
-                queue.Enqueue((Byte)2);
+                queue.Enqueue(2);
             }
         }
     }

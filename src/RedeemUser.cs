@@ -45,11 +45,11 @@ public class RedeemUser : MonoBehaviour
                     stop = true;
                     byte value = queue.Dequeue();
                     loadingPanel.SetActive(false);
-                    if (value == (Byte)0)
+                    if (value == 0)
                     {
                         controller.ShowPanel(failedPanel.transform);
                     }
-                    else if (value == (Byte)1)
+                    else if (value == 1)
                     {
                         DoRedeemCode();
                         gameObject.SetActive(false);

@@ -74,7 +74,7 @@ public class RedeemV2 : MonoBehaviour
         {
             lock (queue)
             {
-                queue.Enqueue((Byte)2);
+                queue.Enqueue(2);
             }
         }
     }
