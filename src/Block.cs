@@ -157,7 +157,7 @@ public class Block : MonoBehaviour
 		UnityEngine.Object source = Resources.Load(PubData.HONGJIE_PREFAB+"attacked/attached_"+type, typeof(GameObject));
 		UnityEngine.GameObject newObject = UnityEngine.Object.Instantiate(source, explosion.position, explosion.rotation) as GameObject;
 
-		f.addToParent(transform, newObject.transform);
+		GameFunction.addToParent(transform, newObject.transform);
 		
 		
 	}
@@ -178,7 +178,7 @@ public class Block : MonoBehaviour
 		// Cell centre in screen space: e.g. x=2 gives INITX + 2.5*CWIDTH.
 		var newObject = UnityEngine.Object.Instantiate (source, WorldFunction.ScreenPointToWorld (new Vector3 (PubData.INITX + PubData.CWIDTH / 2 + PubData.CWIDTH * x,
 		                                                                                                   PubData.INITY + PubData.CHEIGHT / 2 + PubData.CHEIGHT * y, 0)), transform.rotation) as GameObject;
-		f.addToParent (p, newObject.transform);
+		GameFunction.addToParent (p, newObject.transform);
 		return newObject;
 	}
 	public int getHP(){

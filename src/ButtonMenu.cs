@@ -23,7 +23,7 @@ public class ButtonMenu:MonoBehaviour
 	void showMenu(){
 		// The first press opens the menu and sets popup; the next press only flips menupopup back,
 		// and closing is left to resumegame.
-		if(f.canPress()){
+		if(GameFunction.canPress()){
 			// Value 1 asks ButtonPause to pause on its next Update without toggling an already
 			// paused game.
 			ButtonPause.paused = 1;

@@ -22,7 +22,7 @@ public class ButtonPROP0 : MonoBehaviour {
 	}
 
 	public void pressUp(){
-		if(f.canPress()){
+		if(GameFunction.canPress()){
 			// With no stock left, the press opens the shop panel and pauses the game instead.
 			if (Current.PROP_0 > 0) {
 				// canPlay blocks a second use until the current one finishes at finishTime, so one

@@ -24,7 +24,7 @@ public class ButtonPROP1 : MonoBehaviour {
 
 
 	public void pressUp(){
-		if(f.canPress()){
+		if(GameFunction.canPress()){
 			if (Current.PROP_1 > 0) {
 				if(!canPlay){
 					return;

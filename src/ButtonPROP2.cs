@@ -22,7 +22,7 @@ public class ButtonPROP2 : MonoBehaviour {
 
 
 	public void pressUp(){
-		if(f.canPress()){
+		if(GameFunction.canPress()){
 			if (Current.PROP_2 > 0) {
 				// Blocks reuse until the freeze ends, otherwise a second press would restart the
 				// timer.

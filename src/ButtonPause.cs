@@ -28,7 +28,7 @@ public class ButtonPause : MonoBehaviour {
 	
 
 	public void pressUp(){
-		if(f.canPress()){
+		if(GameFunction.canPress()){
 			doPause(true);
 		}
 

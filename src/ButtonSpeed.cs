@@ -13,7 +13,7 @@ public class ButtonSpeed : MonoBehaviour {
 
 	public void pressUp(){
 		
-		if(f.canPress()){
+		if(GameFunction.canPress()){
 			Sprite[] speedBusttons = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"gamespeed");
 			if(Current.GAME_SPEED_UP){
 				// The button shows the next state: the sprite at index 1 while sped up and back at

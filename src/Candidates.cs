@@ -30,7 +30,7 @@ public class Candidates : MonoBehaviour
             candiatelen = 1;
             GameObject obj = Resources.Load(PubData.TOWER_PREFAB + "candidatetower_random", typeof(GameObject)) as GameObject;
             GameObject go = (GameObject)Instantiate(obj, candidates[0].position, transform.rotation);
-            f.addToParent(transform, go.transform);
+            GameFunction.addToParent(transform, go.transform);
             candidates[0] = go.transform;
             anims[0] = go.GetComponent<Animator>();
             TowerCandidate t = go.GetComponent<TowerCandidate>();
@@ -150,7 +150,7 @@ public class Candidates : MonoBehaviour
     {
         GameObject obj = Resources.Load(PubData.TOWER_PREFAB + "candidatetower_" + towertype, typeof(GameObject)) as GameObject;
         GameObject go = (GameObject)Instantiate(obj, candidates[index].position, transform.rotation);
-        f.addToParent(transform, go.transform);
+        GameFunction.addToParent(transform, go.transform);
         anims[index] = go.GetComponent<Animator>();
         TowerCandidate t = go.GetComponent<TowerCandidate>();
         t.setType(TowerData.TOWERS[Current.level][index + 1]);

@@ -35,7 +35,7 @@ public class Current {
     public static bool music = true;
     public static bool huadiaoxue = false;
     /// <summary>
-    /// When set, blocks background taps and f.canPress.
+    /// When set, blocks background taps and GameFunction.canPress.
     /// </summary>
     public static bool popup = false;
     /// <summary>

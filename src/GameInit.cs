@@ -236,7 +236,7 @@ public class GameInit : MonoBehaviour {
 		
 		GameObject backgroundPrefab = Resources.Load(PubData.CELL_PREFAB+"theme_"+Current.theme+"/bg_0",typeof(GameObject)) as GameObject;
 		GameObject bgObj = GameObject.Instantiate(backgroundPrefab,new Vector3(0,0,0),transform.rotation) as GameObject;
-		f.addToParent(bg.transform, bgObj.transform);
+		GameFunction.addToParent(bg.transform, bgObj.transform);
 		
 		cover = GameObject.Find("cover");
 		cover.SetActive(false);
@@ -352,7 +352,7 @@ public class GameInit : MonoBehaviour {
 				Block block = go.GetComponent<Block>();
 				block.setHP(s[3]);
 				block.setIndex(blockindex);
-				f.addToParent(bg.transform, go.transform);
+				GameFunction.addToParent(bg.transform, go.transform);
 				Current.BLOCK_COUNT++;
 			}
 			blockindex++;
@@ -363,14 +363,14 @@ public class GameInit : MonoBehaviour {
 		// Screen positions use the column for x and the row for y, the reverse of the cells index
 		// order.
 		GameObject target = GameObject.Instantiate(targetPrefab,WorldFunction.ScreenPointToWorld(new Vector3(PubData.INITX+PubData.CWIDTH * Current.TARGET[0,1],PubData.INITY+PubData.CHEIGHT * Current.TARGET[0,0],0)),transform.rotation) as GameObject;
-		f.addToParent(bg.transform, target.transform);
+		GameFunction.addToParent(bg.transform, target.transform);
 		
 		//GENERATOR
 		for(int j=0;j<BgData.PATH[Current.level].Length;j++)
 		{
 			GameObject entrancePrefab = Resources.Load(PubData.MONSTER_PREFAB+"comegate",typeof(GameObject)) as GameObject;
 			GameObject generator = GameObject.Instantiate(entrancePrefab,WorldFunction.ScreenPointToWorld(new Vector3(PubData.INITX + PubData.CWIDTH*Current.ENTER[j,1],PubData.INITY + PubData.CHEIGHT*Current.ENTER[j,0],1)),transform.rotation) as GameObject;
-			f.addToParent(bg.transform, generator.transform);
+			GameFunction.addToParent(bg.transform, generator.transform);
 		}
 		
 		//金钱
@@ -459,7 +459,7 @@ public class GameInit : MonoBehaviour {
 	{
 		GameObject Prefab = Resources.Load(pre,typeof(GameObject)) as GameObject;
 		GameObject go = GameObject.Instantiate(Prefab,WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)),transform.rotation) as GameObject;
-		f.addToParent(p, go.transform);
+		GameFunction.addToParent(p, go.transform);
 		return go;
 	}
 	
@@ -475,7 +475,7 @@ public class GameInit : MonoBehaviour {
 		vec3 = WorldFunction.ScreenPointToWorld(vec3);
 		
 		GameObject path = GameObject.Instantiate(pathPrefab,vec3,transform.rotation) as GameObject;
-		f.addToParent(bg.transform, path.transform);
+		GameFunction.addToParent(bg.transform, path.transform);
 	}
 	
 	void Update () {

@@ -349,7 +349,7 @@ public class Monster : MonoBehaviour {
 		} else {
 			GameObject obj = Resources.Load (PubData.HONGJIE_PREFAB + "attacked/" + "attached_" + t, typeof(GameObject)) as GameObject;
 			GameObject exp = Instantiate (obj, explosion.position, explosion.rotation) as GameObject;
-			f.addToParent(transform, exp.transform);
+			GameFunction.addToParent(transform, exp.transform);
 		}
 	}
 	

@@ -19,7 +19,7 @@ public class MonsterSoundPlay : MonoBehaviour {
 			// m{type} prefab.
 			GameObject obj = Resources.Load(PubData.SOUNDS_PREFAB + "monsters/m" + type, typeof(GameObject)) as GameObject;
 			GameObject mos = Instantiate(obj, transform.position, transform.rotation) as GameObject;
-			f.addToParent(transform,mos.transform);
+			GameFunction.addToParent(transform,mos.transform);
 		}
 	}
 	

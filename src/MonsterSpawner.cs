@@ -254,7 +254,7 @@ public class MonsterSpawner : MonoBehaviour
 		// Later ids get a larger z, giving each monster a distinct depth.
 		mp.z = Current.MONSTER_ID / 10f;
 		monster1.transform.position = mp;
-		f.addToParent (monsterground.transform, monster1.transform);
+		GameFunction.addToParent (monsterground.transform, monster1.transform);
 		if (!isboss) {
 			monsters.Add (monster1);
 		}

@@ -85,7 +85,7 @@ public class TowerButton : MonoBehaviour
         //设置菜单的位置
         Vector3 towerPos = WorldFunction.WorldToScreenPoint(transform.position);
         //塔的坐标
-        int[] currentCell = f.getCurrentCell(towerPos.x, towerPos.y);
+        int[] currentCell = GameFunction.getCurrentCell(towerPos.x, towerPos.y);
         //设置菜单的偏移量
         int add = 80;
         //判断塔的位置来设置弹出菜单的位置

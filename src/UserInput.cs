@@ -73,7 +73,7 @@ public class UserInput : MonoBehaviour {
             return;
 		}
         // Returns [row, col], or null when the tap is outside the grid.
-        cell = f.getCurrentCell(x, y);
+        cell = GameFunction.getCurrentCell(x, y);
         if (cell != null)
         {
             int type = Current.cells[cell[0]][cell[1]];
@@ -153,13 +153,13 @@ public class UserInput : MonoBehaviour {
 	GameObject addPrefab(string pre,Transform p,int y,int x){
 		GameObject prefab=Resources.Load(PubData.TOWER_PREFAB+pre , typeof(GameObject)) as GameObject;
 		GameObject obj = Instantiate (prefab, WorldFunction.ScreenPointToWorld(new Vector3(PubData.INITX+PubData.CWIDTH/2+PubData.CWIDTH*x,PubData.INITY+PubData.CHEIGHT/2+PubData.CHEIGHT*y,0)), transform.rotation) as GameObject;
-		f.addToParent (p, obj.transform);
+		GameFunction.addToParent (p, obj.transform);
 		return obj;
 	}
 	Candidates addCandidateTower(Transform p,float x,float y){
 		GameObject prefab=Resources.Load(PubData.TOWER_PREFAB+"candidates" , typeof(GameObject)) as GameObject;
 		GameObject obj = Instantiate (prefab, WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)), transform.rotation) as GameObject;
-		f.addToParent (p, obj.transform);
+		GameFunction.addToParent (p, obj.transform);
 		Candidates c=obj.GetComponent<Candidates> ();
 		return c;
 	}

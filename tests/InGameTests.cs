@@ -488,7 +488,7 @@ public class InGameTests : GameTest
 		GameObject fall = All<FallDownClick>()[0].gameObject;
 		Host.Run(1);
 		Vector3 at = WorldFunction.WorldToScreenPoint(fall.transform.position);
-		int[] cell = f.getCurrentCell(at.x, at.y);
+		int[] cell = GameFunction.getCurrentCell(at.x, at.y);
 		Assert.Equal(PubData.CELL_PATH, Current.cells[cell[0]][cell[1]]);
 		Assert.Equal(Cell(cell[0], cell[1]).y, at.y, 0.01);	// the last step's overshoot is undone
 
@@ -580,7 +580,7 @@ public class InGameTests : GameTest
 			Host.Run(1);
 			GameObject fall = All<FallDownClick>().First(b => b.name != "falldown(Clone)").gameObject;
 			Vector3 at = WorldFunction.WorldToScreenPoint(fall.transform.position);
-			int[] cell = f.getCurrentCell(at.x, at.y);
+			int[] cell = GameFunction.getCurrentCell(at.x, at.y);
 			Assert.Equal(PubData.CELL_PATH, Current.cells[cell[0]][cell[1]]);
 			Host.Tap(at);
 			Host.Run(0.6f);
@@ -738,7 +738,7 @@ public class InGameTests : GameTest
 	[InlineData(100, 551, -1, -1)]
 	public void TapsMapToGridCells(int x, int y, int row, int col)
 	{
-		int[] cell = f.getCurrentCell(x, y);
+		int[] cell = GameFunction.getCurrentCell(x, y);
 		Assert.Equal(row < 0 ? null : new[] { row, col }, cell);
 	}
 }

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-public class f {
-	public f(){}
+public class GameFunction {
+	public GameFunction(){}
 	public static int TEST=1;
-	public static void p(object c){
+	public static void log(object c){
 		Debug.Log (c+"        <"+System.DateTime.Now+">");
 	}
 	public static void addToParent(Transform p,Transform c){
