@@ -14,9 +14,9 @@ public class Back : MonoBehaviour {
                 } else {
                     // Outside demo builds, a store exit flow runs instead of a direct quit when
                     // the IAP service provides one.
-                    IAPService iap = FindObjectOfType<IAPService>();
-                    if (iap != null && iap.GetIAP().HasExit()) { //if has exit process
-                        iap.GetIAP().ExitApp();
+                    IAPService service = FindObjectOfType<IAPService>();
+                    if (service != null && service.GetIAP().HasExit()) { //if has exit process
+                        service.GetIAP().ExitApp();
                     } else {
                         Application.Quit();
                     }

@@ -64,7 +64,7 @@ public class Block : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the bonus as up to three digit sprites; cgys is indexed by digit value, so bonus must
+	/// Shows the bonus as up to three digit sprites; digits is indexed by digit value, so bonus must
 	/// be 0 to 999.
 	/// </summary>
 	private void updateBonus(int mon){
@@ -73,7 +73,7 @@ public class Block : MonoBehaviour
 		GameInit.updateMoney();
 		UnityEngine.Object bsource = Resources.Load (PubData.OTHERS_PREFAB+"bonus", typeof(GameObject));
 		GameObject prefab = UnityEngine.Object.Instantiate(bsource, explosion.position, explosion.rotation) as GameObject;
-		Sprite[] cgys = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"fontnumber");
+		Sprite[] digits = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"fontnumber");
 		SpriteRenderer hundred = prefab.transform.Find ("diaoqian/0").GetComponent<SpriteRenderer>();
 		SpriteRenderer ten = prefab.transform.Find ("diaoqian/1").GetComponent<SpriteRenderer>();
 		SpriteRenderer one = prefab.transform.Find ("diaoqian/2").GetComponent<SpriteRenderer>();
@@ -81,15 +81,15 @@ public class Block : MonoBehaviour
 		if(bonus<10){
 			hundred.transform.gameObject.SetActive(false);
 			one.transform.gameObject.SetActive(false);
-			ten.sprite = cgys[bonus];			
+			ten.sprite = digits[bonus];			
 		}else if(bonus>99){
-			hundred.sprite = cgys[(bonus/100)];	
-			ten.sprite = cgys[(bonus%100)/10];
-			one.sprite = cgys[(bonus%10)];
+			hundred.sprite = digits[(bonus/100)];	
+			ten.sprite = digits[(bonus%100)/10];
+			one.sprite = digits[(bonus%10)];
 		}else{
 			one.transform.gameObject.SetActive(false);
-			hundred.sprite = cgys[(bonus/10)];			
-			ten.sprite = cgys[(bonus%10)];
+			hundred.sprite = digits[(bonus/10)];			
+			ten.sprite = digits[(bonus%10)];
 		}
 	}
 

@@ -8,7 +8,7 @@ public class ButtonPROP0 : MonoBehaviour {
 	float addTime = 1f;
 	float finishTime = 3.5f;
 	int status;
-	GameObject strawBerry;
+	GameObject heart;
 
 	public MainPanelController controller;
 	public Transform target;
@@ -60,8 +60,8 @@ public class ButtonPROP0 : MonoBehaviour {
 	
 	void playAnimation(){
 		
-		GameObject StrawBerry = Resources.Load(PubData.OTHERS_PREFAB+"taoxin", typeof(GameObject)) as GameObject;
-		strawBerry = Instantiate(StrawBerry, new Vector3(0, 0, 0), transform.rotation)as GameObject;
+		GameObject prefab = Resources.Load(PubData.OTHERS_PREFAB+"taoxin", typeof(GameObject)) as GameObject;
+		heart = Instantiate(prefab, new Vector3(0, 0, 0), transform.rotation)as GameObject;
 	}
 
 	void FixedUpdate() {
@@ -78,7 +78,7 @@ public class ButtonPROP0 : MonoBehaviour {
 				startTime = 0;
 				status = 0;
 				canPlay = true;
-				Destroy(strawBerry);
+				Destroy(heart);
 
 			}
 		}

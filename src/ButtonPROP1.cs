@@ -76,8 +76,8 @@ public class ButtonPROP1 : MonoBehaviour {
 
 	void playAnimation(){
 		
-		GameObject StrawBerry = Resources.Load(PubData.OTHERS_PREFAB+"strawBerry", typeof(GameObject)) as GameObject;
-		strawBerry = Instantiate(StrawBerry, new Vector3(0, 0, 0), transform.rotation)as GameObject;
+		GameObject prefab = Resources.Load(PubData.OTHERS_PREFAB+"strawBerry", typeof(GameObject)) as GameObject;
+		strawBerry = Instantiate(prefab, new Vector3(0, 0, 0), transform.rotation)as GameObject;
 		strawBerry.renderer.sortingLayerName = "popup3";
 	}
 	

@@ -7,7 +7,7 @@ public class ButtonPROP2 : MonoBehaviour {
 	// Use this for initialization
 	float startTime;
 	
-	GameObject strawBerry;
+	GameObject snowflake;
 	
 	float freezeTime = 0.5f;
 
@@ -66,14 +66,14 @@ public class ButtonPROP2 : MonoBehaviour {
 				Runtime.getInstance().setPropFreeze(false);
 				startTime = 0;
 				canPlay = true;
-				Destroy(strawBerry);
+				Destroy(snowflake);
 			}
 		}
 	}
 
 	void playAnimation(){
 		
-		GameObject StrawBerry = Resources.Load(PubData.TORRIREN_PREFAB+"xue/xuehua", typeof(GameObject)) as GameObject;
-		strawBerry = Instantiate(StrawBerry, new Vector3(0, 0, 0), transform.rotation) as GameObject;
+		GameObject prefab = Resources.Load(PubData.TORRIREN_PREFAB+"xue/xuehua", typeof(GameObject)) as GameObject;
+		snowflake = Instantiate(prefab, new Vector3(0, 0, 0), transform.rotation) as GameObject;
 	}
 }

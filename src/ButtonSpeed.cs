@@ -14,14 +14,14 @@ public class ButtonSpeed : MonoBehaviour {
 	public void pressUp(){
 		
 		if(GameFunction.canPress()){
-			Sprite[] speedBusttons = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"gamespeed");
+			Sprite[] speedButtons = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE+"gamespeed");
 			if(Current.GAME_SPEED_UP){
 				// The button shows the next state: the sprite at index 1 while sped up and back at
 				// 1x, the one at index 0 at 2x.
-				transform.GetComponent<SpriteRenderer>().sprite = speedBusttons[1];
+				transform.GetComponent<SpriteRenderer>().sprite = speedButtons[1];
 				Time.timeScale = 1;
 			}else{
-				transform.GetComponent<SpriteRenderer>().sprite = speedBusttons[0];
+				transform.GetComponent<SpriteRenderer>().sprite = speedButtons[0];
 				// Changing timeScale also speeds up Time.time-based timers such as the prop
 				// durations.
 				Time.timeScale = 2;

@@ -9,7 +9,7 @@ public class ConfigClient
 {
     public ConfigClient() { }
     
-    public static void ExecutrQuery(Queue<string> queue, string key)
+    public static void ExecuteQuery(Queue<string> queue, string key)
     {
         new Thread(() => { Query(queue, key); }).Start();
     }

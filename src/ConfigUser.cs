@@ -24,7 +24,7 @@ public class ConfigUser : MonoBehaviour {
     IEnumerator Query(string key)
     {
         Queue<string> queue = new Queue<string>();
-        ConfigClient.ExecutrQuery(queue , key);
+        ConfigClient.ExecuteQuery(queue , key);
         bool stop = false;
         while (!stop)
         {

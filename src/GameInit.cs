@@ -244,15 +244,15 @@ public class GameInit : MonoBehaviour {
 		finishgo = GameObject.Find("finish");
 		finishgo.SetActive(false);
 		
-		GameObject tt = GameObject.Find("top");
-		Vector3 tp = tt.transform.position;
-		tp.y += PubData.VerticleOffset*0.01f;
-		tt.transform.position = tp;
+		GameObject top = GameObject.Find("top");
+		Vector3 topPos = top.transform.position;
+		topPos.y += PubData.VerticleOffset*0.01f;
+		top.transform.position = topPos;
 		
-		GameObject bb = GameObject.Find("bottom");
-		Vector3 bp = bb.transform.position;
-		bp.y -= PubData.VerticleOffset*0.01f;
-		bb.transform.position = bp;
+		GameObject bottom = GameObject.Find("bottom");
+		Vector3 bottomPos = bottom.transform.position;
+		bottomPos.y -= PubData.VerticleOffset*0.01f;
+		bottom.transform.position = bottomPos;
 		
 		finish = finishgo.GetComponent<Animator>();
 		
@@ -457,8 +457,8 @@ public class GameInit : MonoBehaviour {
 	
 	private GameObject addPrefab(string pre, Transform p,int y, int x)
 	{
-		GameObject Prefab = Resources.Load(pre,typeof(GameObject)) as GameObject;
-		GameObject go = GameObject.Instantiate(Prefab,WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)),transform.rotation) as GameObject;
+		GameObject prefab = Resources.Load(pre,typeof(GameObject)) as GameObject;
+		GameObject go = GameObject.Instantiate(prefab,WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)),transform.rotation) as GameObject;
 		GameFunction.addToParent(p, go.transform);
 		return go;
 	}
@@ -572,12 +572,12 @@ public class GameInit : MonoBehaviour {
    		// cells.
    		int rand = Random.Range(0, x);
 		
-		int xx = cell[rand,0];
-		int yy = cell[rand,1];
+		int row = cell[rand,0];
+		int col = cell[rand,1];
 		
 		// The bonus is spawned SHEIGHT above its cell centre; setTop and the per-frame move(-25)
 		// bring it down onto the path.
-		GameObject fallObject = fallObjects[fallCount-1] = addPrefab(PubData.TORRIREN_PREFAB+"diaoluo/"+TaskData.TASK[Current.level][1],bg.transform,PubData.INITY + PubData.CHEIGHT*(xx)+PubData.CHEIGHT/2+PubData.SHEIGHT,PubData.INITX + PubData.CWIDTH*(yy)+PubData.CWIDTH/2);
+		GameObject fallObject = fallObjects[fallCount-1] = addPrefab(PubData.TORRIREN_PREFAB+"diaoluo/"+TaskData.TASK[Current.level][1],bg.transform,PubData.INITY + PubData.CHEIGHT*(row)+PubData.CHEIGHT/2+PubData.SHEIGHT,PubData.INITX + PubData.CWIDTH*(col)+PubData.CWIDTH/2);
 		FallDownClick FDC = fallObject.GetComponent<FallDownClick>();
 		FDC.setTop(PubData.SHEIGHT);
 	}
@@ -595,8 +595,8 @@ public class GameInit : MonoBehaviour {
 		
 		switch(Current.GAME_STATUS){
 			case 1://失败
-				GameObject failuntask = GameObject.Find("finish/body/f_win");
-				failuntask.SetActive(false);
+				GameObject win = GameObject.Find("finish/body/f_win");
+				win.SetActive(false);
 				
 				SpriteRenderer tasktext = GameObject.Find("finish/body/f_fail/f_fail_text").GetComponent<SpriteRenderer>();
 				int rand = Random.Range(0,3);
@@ -608,12 +608,12 @@ public class GameInit : MonoBehaviour {
 				failed.SetActive(false);
 				
 				if(Current.taskFinish){//成功
-					GameObject win = GameObject.Find("finish/body/f_win/f_win_untask");
-					win.SetActive(false);
+					GameObject untasked = GameObject.Find("finish/body/f_win/f_win_untask");
+					untasked.SetActive(false);
 				}
 				else{//任务失败
-					GameObject untask = GameObject.Find("finish/body/f_win/f_win_tasked");
-					untask.SetActive(false);
+					GameObject tasked = GameObject.Find("finish/body/f_win/f_win_tasked");
+					tasked.SetActive(false);
 				}
 				
 				// A base that lost any HP gets the copper trophy instead of the default.

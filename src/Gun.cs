@@ -148,18 +148,18 @@ public class Gun : MonoBehaviour
         {
             if (TowerType.TOWERS[type][level][8] == 1)
             {
-                Vector3 heitPoint = target.Find("explosion").position;
+                Vector3 hitPoint = target.Find("explosion").position;
 
 
-                heitPoint.z = 0;
+                hitPoint.z = 0;
                 //获取枪口坐标
                 object_pos = transform.position;
                 //计算目标的坐标差
-                heitPoint.x = heitPoint.x - object_pos.x;
-                heitPoint.y = heitPoint.y - object_pos.y;
+                hitPoint.x = hitPoint.x - object_pos.x;
+                hitPoint.y = hitPoint.y - object_pos.y;
 
                 //怪物与炮塔位置形成的方向向量
-                Vector3 vector = new Vector3(heitPoint.x, heitPoint.y, 0);
+                Vector3 vector = new Vector3(hitPoint.x, hitPoint.y, 0);
                 //记录枪口方向的向量
                 Vector2 towP = new Vector3(Mathf.Cos(Mathf.Deg2Rad * (90 + transform.rotation.eulerAngles.z)), Mathf.Sin(Mathf.Deg2Rad * (90 + transform.rotation.eulerAngles.z)), 0.0f);
                 // Gives the rotation from the target direction to the barrel direction; its z

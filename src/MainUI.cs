@@ -18,18 +18,18 @@ public class MainUI : MonoBehaviour
         {
             logoAudio.Play();
         }
-        IAPService iap = FindObjectOfType<IAPService>();
-        IAP service = iap.GetIAP();
-        if ( !didLogin && service.HasLogin()){
-            service.Login(ShowReward);
+        IAPService service = FindObjectOfType<IAPService>();
+        IAP iap = service.GetIAP();
+        if ( !didLogin && iap.HasLogin()){
+            iap.Login(ShowReward);
         }
     }
 
     void Start() {
-        IAPService iap = FindObjectOfType<IAPService>();
-        if (iap != null)
+        IAPService service = FindObjectOfType<IAPService>();
+        if (service != null)
         {
-            moreGame.SetActive(iap.GetIAP().HasMoreGame());
+            moreGame.SetActive(service.GetIAP().HasMoreGame());
         }
     }
 
@@ -49,10 +49,10 @@ public class MainUI : MonoBehaviour
 
 
     public void ShowSettings() {
-        IAPService iap = FindObjectOfType<IAPService>();
-        IAP service = iap.GetIAP();
+        IAPService service = FindObjectOfType<IAPService>();
+        IAP iap = service.GetIAP();
         MainPanelController controller = FindObjectOfType<MainPanelController>();
-        if (service.HasLogin())
+        if (iap.HasLogin())
         {
             controller.ShowPanel(settingsPanel2);
         }
@@ -64,12 +64,12 @@ public class MainUI : MonoBehaviour
     }
 
     public void SwitchUser() {
-        IAPService iap = FindObjectOfType<IAPService>();
-        IAP service = iap.GetIAP();
+        IAPService service = FindObjectOfType<IAPService>();
+        IAP iap = service.GetIAP();
         
-        if (service.HasLogin())
+        if (iap.HasLogin())
         {
-            service.SwitchUser();
+            iap.SwitchUser();
         }
     }
 
@@ -77,9 +77,9 @@ public class MainUI : MonoBehaviour
         if (!didLogin)
         {
             AppModel model = AppModel.Get();
-            IAPService iap = FindObjectOfType<IAPService>();
-            IAP service = iap.GetIAP();
-            if (service.Channel() == "360" && !model.reward360) {
+            IAPService service = FindObjectOfType<IAPService>();
+            IAP iap = service.GetIAP();
+            if (iap.Channel() == "360" && !model.reward360) {
                 MainPanelController controller = FindObjectOfType<MainPanelController>();
                 controller.ShowPanel(rewardPanel);
 
@@ -92,10 +92,10 @@ public class MainUI : MonoBehaviour
     }
 
     public void MoreGames() {
-        IAPService iap = FindObjectOfType<IAPService>();
-        if (iap != null && iap.GetIAP().HasMoreGame())
+        IAPService service = FindObjectOfType<IAPService>();
+        if (service != null && service.GetIAP().HasMoreGame())
         {
-            iap.GetIAP().MoreGame();
+            service.GetIAP().MoreGame();
         }
     }
 }

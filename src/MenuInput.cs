@@ -10,12 +10,12 @@ public class MenuInput : MonoBehaviour {
 	void Start () {
 		// Missing keys mean first launch; defaults of level 1 and theme 0 are written so the
 		// GetInt calls below always find a value.
-		bool firstPlay=PlayerPrefs.HasKey("level");
-		bool nowTheme=PlayerPrefs.HasKey("theme");
-		if (!firstPlay){
+		bool hasLevel=PlayerPrefs.HasKey("level");
+		bool hasTheme=PlayerPrefs.HasKey("theme");
+		if (!hasLevel){
 			PlayerPrefs.SetInt("level", 1);
 		}
-		if (!nowTheme){
+		if (!hasTheme){
 			
 			PlayerPrefs.SetInt("theme", 0);
 		}

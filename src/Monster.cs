@@ -275,10 +275,10 @@ public class Monster : MonoBehaviour {
 		frametime = Time.time;
 		
 		moveStep -= moveDis;
-		Vector3 wordPos = WorldFunction.ScreenPointToWorld (screenPos);
-		wordPos.z = transform.position.z;
+		Vector3 worldPos = WorldFunction.ScreenPointToWorld (screenPos);
+		worldPos.z = transform.position.z;
 		
-		transform.position = wordPos;
+		transform.position = worldPos;
 	}
 	
 	void updateBonus(int mon){
@@ -289,13 +289,13 @@ public class Monster : MonoBehaviour {
 		
 		GameObject obj = Resources.Load (PubData.OTHERS_PREFAB + "bonus", typeof(GameObject)) as GameObject;
 		Vector3 pos = explosion.position;
-		GameObject player = Instantiate (obj, pos, new Quaternion (0, 0, 0, 0)) as GameObject;
+		GameObject bonus = Instantiate (obj, pos, new Quaternion (0, 0, 0, 0)) as GameObject;
 		
 		Sprite[] spr = Resources.LoadAll<Sprite>(PubData.PUBLIC_SPRITE + "fontnumber");
 		
-		SpriteRenderer one = player.transform.Find("diaoqian/0").GetComponent<SpriteRenderer>();
-		SpriteRenderer two = player.transform.Find("diaoqian/1").GetComponent<SpriteRenderer>();
-		SpriteRenderer three = player.transform.Find("diaoqian/2").GetComponent<SpriteRenderer>();
+		SpriteRenderer one = bonus.transform.Find("diaoqian/0").GetComponent<SpriteRenderer>();
+		SpriteRenderer two = bonus.transform.Find("diaoqian/1").GetComponent<SpriteRenderer>();
+		SpriteRenderer three = bonus.transform.Find("diaoqian/2").GetComponent<SpriteRenderer>();
 		// Reward digits are drawn from sprite sheet indices 0 to 9; only up to three digits are
 		// supported, so rewards above 999 would index past the sheet.
 		if(change<10){

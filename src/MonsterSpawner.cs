@@ -53,7 +53,7 @@ public class MonsterSpawner : MonoBehaviour
 	/// path's first direction.
 	/// </summary>
 	private void tostart(){
-		GameObject monster;
+		GameObject countdown;
 		bool showmeng = false;
 		foreach(int i in PubData.MENG_NIU_COUNTDOWN){
 			if(Current.level == i){
@@ -63,39 +63,38 @@ public class MonsterSpawner : MonoBehaviour
 		}
 		if(showmeng){
 			GameObject o = Resources.Load (PubData.OTHERS_PREFAB +"dumiao2", typeof(GameObject)) as GameObject;
-			monster = Instantiate(o,new Vector3(0f,0f,0f),new Quaternion(0f,0f,0f,0f)) as GameObject;
+			countdown = Instantiate(o,new Vector3(0f,0f,0f),new Quaternion(0f,0f,0f,0f)) as GameObject;
 		} else {
 			GameObject o = Resources.Load (PubData.OTHERS_PREFAB +"dumiao", typeof(GameObject)) as GameObject;
-			monster = Instantiate(o,new Vector3(0f,0f,0f),new Quaternion(0f,0f,0f,0f)) as GameObject;
+			countdown = Instantiate(o,new Vector3(0f,0f,0f),new Quaternion(0f,0f,0f,0f)) as GameObject;
 		}
 
-		dumiao = monster.GetComponent<Animator>();
+		dumiao = countdown.GetComponent<Animator>();
 		dumiao.SetTrigger("start");
 		for (int j=0; j<BgData.PATH[Current.level].Length; j++) {
 			GameObject o = Resources.Load (PubData.CELL_PREFAB + "jiantou/jiantou", typeof(GameObject)) as GameObject;
-			// type
 			Quaternion quat = new Quaternion (0f, 0f, 0f, 0f);
-			int type = BgData.PATH [Current.level] [j] [1] [0];
+			int direction = BgData.PATH [Current.level] [j] [1] [0];
 			int xoffset = 0, yoffset = 0;
-			if (type == 1) {
+			if (direction == 1) {
 				// 向下
 				quat = Quaternion.Euler (0f, 0f, 90f);
-			} else if (type == 2) {
+			} else if (direction == 2) {
 				// 向左
 				quat = Quaternion.Euler (0f, 0f, 180f);
-			} else if (type == 3) {
+			} else if (direction == 3) {
 				// 向上
 				quat = Quaternion.Euler (0f, 0f, 270f);
 			} else {
 				
 			}
-			GameObject mlabel = GameObject.Instantiate (o, WorldFunction.ScreenPointToWorld (new Vector3 (PubData.INITX + PubData.CWIDTH * Current.ENTER [j, 1] + PubData.CWIDTH / 2 + xoffset, PubData.INITY + PubData.CHEIGHT * Current.ENTER [j, 0] + PubData.CHEIGHT / 2 + yoffset, 1)), quat) as GameObject;
+			GameObject arrow = GameObject.Instantiate (o, WorldFunction.ScreenPointToWorld (new Vector3 (PubData.INITX + PubData.CWIDTH * Current.ENTER [j, 1] + PubData.CWIDTH / 2 + xoffset, PubData.INITY + PubData.CHEIGHT * Current.ENTER [j, 0] + PubData.CHEIGHT / 2 + yoffset, 1)), quat) as GameObject;
 			// Leftward arrows are rotated 180 degrees, which turns them upside down, so the y
 			// scale is flipped back.
-			if (type == 2) {
-				Vector3 s = mlabel.transform.localScale;
+			if (direction == 2) {
+				Vector3 s = arrow.transform.localScale;
 				s.y *= -1;
-				mlabel.transform.localScale = s;
+				arrow.transform.localScale = s;
 			}
 		}
 	}
@@ -231,12 +230,12 @@ public class MonsterSpawner : MonoBehaviour
 	/// <summary>
 	/// counts is indexed by path and a running entry index over all paths, capped at 2 by 200.
 	/// </summary>
-	private GameObject createMonster (float[] data, int countpath, int count1, bool isboss)
+	private GameObject createMonster (float[] data, int countpath, int entry, bool isboss)
 	{
-		counts [countpath, count1]++;
-		GameObject res = Resources.Load (PubData.MONSTER_PREFAB + "monster_" + data [3], typeof(GameObject)) as GameObject;
-		GameObject monster1 = Instantiate (res, WorldFunction.ScreenPointToWorld (new Vector3 (PubData.INITX + PubData.CWIDTH / 2 + PubData.CWIDTH * Current.ENTER [countpath, 1],PubData.INITY+PubData.CHEIGHT/5+ PubData.CHEIGHT * Current.ENTER [countpath, 0] , 1)), transform.rotation) as GameObject;
-		Monster mon = monster1.GetComponent<Monster> ();
+		counts [countpath, entry]++;
+		GameObject prefab = Resources.Load (PubData.MONSTER_PREFAB + "monster_" + data [3], typeof(GameObject)) as GameObject;
+		GameObject monster = Instantiate (prefab, WorldFunction.ScreenPointToWorld (new Vector3 (PubData.INITX + PubData.CWIDTH / 2 + PubData.CWIDTH * Current.ENTER [countpath, 1],PubData.INITY+PubData.CHEIGHT/5+ PubData.CHEIGHT * Current.ENTER [countpath, 0] , 1)), transform.rotation) as GameObject;
+		Monster mon = monster.GetComponent<Monster> ();
 		mon.setEnter (countpath);
 		mon.setid (Current.MONSTER_ID++);
 		mon.setType ((int)data [3]);
@@ -250,15 +249,15 @@ public class MonsterSpawner : MonoBehaviour
 			// Only regular monsters count down the wave total; the boss is tracked separately.
 			waveCount--;
 		}
-		Vector3 mp = monster1.transform.position;
+		Vector3 mp = monster.transform.position;
 		// Later ids get a larger z, giving each monster a distinct depth.
 		mp.z = Current.MONSTER_ID / 10f;
-		monster1.transform.position = mp;
-		GameFunction.addToParent (monsterground.transform, monster1.transform);
+		monster.transform.position = mp;
+		GameFunction.addToParent (monsterground.transform, monster.transform);
 		if (!isboss) {
-			monsters.Add (monster1);
+			monsters.Add (monster);
 		}
-		return monster1;
+		return monster;
 	}
 
 	/// <summary>

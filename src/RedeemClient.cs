@@ -8,7 +8,7 @@ public class RedeemClient
 {
     public RedeemClient() { }
 
-    public static void ExecutrQuery(Queue<byte> queue, string key)
+    public static void ExecuteQuery(Queue<byte> queue, string key)
     {
         new Thread(() => { Query(queue, key); }).Start();
     }

@@ -33,7 +33,7 @@ public class RedeemUser : MonoBehaviour
     IEnumerator Query(string key)
     {
         Queue<byte> queue = new Queue<byte>();
-        RedeemClient.ExecutrQuery(queue, key);
+        RedeemClient.ExecuteQuery(queue, key);
         loadingPanel.SetActive(true);
         bool stop = false;
         while (!stop)

@@ -134,13 +134,13 @@ public class TowerButton : MonoBehaviour
             towerUpdate.sortingLayerName = "popup1";
             for (int i = 0; i < 3; i++)
             {
-                SpriteRenderer towerXX1 = transform.Find("update/update_" + i).GetComponent<SpriteRenderer>();
-                towerXX1.sortingLayerName = "popup1";
+                SpriteRenderer priceDigit = transform.Find("update/update_" + i).GetComponent<SpriteRenderer>();
+                priceDigit.sortingLayerName = "popup1";
             }
             for (int i = 0; i < 5; i++)
             {
-                SpriteRenderer towerXX1 = transform.Find("gun/donghua/tower_update_" + i).GetComponent<SpriteRenderer>();
-                towerXX1.sortingLayerName = "popup1";
+                SpriteRenderer updateFrame = transform.Find("gun/donghua/tower_update_" + i).GetComponent<SpriteRenderer>();
+                updateFrame.sortingLayerName = "popup1";
 
             }
         }
@@ -237,13 +237,13 @@ public class TowerButton : MonoBehaviour
         towerUpdate.sortingLayerName = "updateandsell";
         for (int i = 0; i < 3; i++)
         {
-            SpriteRenderer towerXX1 = transform.Find("update/update_" + i).GetComponent<SpriteRenderer>();
-            towerXX1.sortingLayerName = "buttonbackground";
+            SpriteRenderer priceDigit = transform.Find("update/update_" + i).GetComponent<SpriteRenderer>();
+            priceDigit.sortingLayerName = "buttonbackground";
         }
         for (int i = 0; i < 5; i++)
         {
-            SpriteRenderer towerXX1 = transform.Find("gun/donghua/tower_update_" + i).GetComponent<SpriteRenderer>();
-            towerXX1.sortingLayerName = "towergun";
+            SpriteRenderer updateFrame = transform.Find("gun/donghua/tower_update_" + i).GetComponent<SpriteRenderer>();
+            updateFrame.sortingLayerName = "towergun";
 
         }
         isgreenhorn = false;

@@ -6,33 +6,33 @@ using UnityEngine;
 /// </summary>
 public class TowerTrigger : MonoBehaviour {
     float shotTime;
-    Gun grns;
+    Gun gun;
     List<Transform> undealList = new List<Transform>();
     void Start() {
-        grns = transform.parent.Find("gun").GetComponent<Gun>();
+        gun = transform.parent.Find("gun").GetComponent<Gun>();
         // Targets that entered before Start found the gun are queued and handed over here.
         if (undealList.Count > 0) {
             foreach (Transform trans in undealList) {
-                grns.addTransform(trans, trans != null && trans.gameObject.tag == "boss");
+                gun.addTransform(trans, trans != null && trans.gameObject.tag == "boss");
             }
             undealList.Clear();
         }
     }
     void OnTriggerEnter2D(Collider2D other) {
         if (other.gameObject.tag == "monster" || other.gameObject.tag == "boss") {
-            if (grns != null) {
+            if (gun != null) {
                 // The second argument marks whether the target is a boss.
                 if (other.gameObject.tag == "monster") {
-                    grns.addTransform(other.transform, false);
+                    gun.addTransform(other.transform, false);
                 } else {
-                    grns.addTransform(other.transform, true);
+                    gun.addTransform(other.transform, true);
                 }
             } else {
                 undealList.Add(other.transform);
             }
         } else if(other.gameObject.tag=="block"){
-            if (grns != null) {
-                grns.addTransform(other.transform, false);
+            if (gun != null) {
+                gun.addTransform(other.transform, false);
             } else {
                 undealList.Add(other.transform);
             }
@@ -41,9 +41,9 @@ public class TowerTrigger : MonoBehaviour {
     void OnTriggerExit2D(Collider2D other) {
         if (other.gameObject.tag == "monster" || other.gameObject.tag == "block") {
             // Exit assumes Start has already found the gun.
-            grns.removeTransform(other.transform, false);
+            gun.removeTransform(other.transform, false);
         } else if (other.gameObject.tag == "boss") {
-            grns.removeTransform(other.transform, true);
+            gun.removeTransform(other.transform, true);
         }
     }
 }

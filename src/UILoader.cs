@@ -35,11 +35,11 @@ public class UILoader : MonoBehaviour {
 		// Children are copied to a list first so destroying them does not alter the collection
 		// being iterated.
 		if (currentScene != null) {
-			List<Transform> chidren=new List<Transform>();
+			List<Transform> children=new List<Transform>();
 			foreach (Transform child in root) {
-				chidren.Add(child);
+				children.Add(child);
 			}
-			foreach (Transform child in chidren) {
+			foreach (Transform child in children) {
 				Destroy(child.gameObject);
 			}
 		}
