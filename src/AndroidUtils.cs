@@ -14,7 +14,7 @@ public class AndroidUtils
         AndroidJavaClass activityClass = new AndroidJavaClass("android.content.Context");
         String TELEPHONY_SERVICE = activityClass.GetStatic<String>("TELEPHONY_SERVICE");
         AndroidJavaObject telephonyManager = context.Call<AndroidJavaObject>("getSystemService", TELEPHONY_SERVICE);
-        String imsi = telephonyManager.Call<String>("getSubscriberId");
+        telephonyManager.Call<String>("getSubscriberId");
         return "yd";
     }
 
@@ -31,7 +31,6 @@ public class AndroidUtils
         // The package name comes from the running activity, so Unity's player must be active.
         AndroidJavaClass javaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject context = javaClass.GetStatic<AndroidJavaObject>("currentActivity");
-        String pkgname = context.Call<String>("getPackageName");
-        return pkgname;
+        return context.Call<String>("getPackageName");
     }
 }

@@ -67,8 +67,7 @@ public class Block : MonoBehaviour
 	/// Shows the bonus as up to three digit sprites; digits is indexed by digit value, so bonus must
 	/// be 0 to 999.
 	/// </summary>
-	private void updateBonus(int mon){
-		int bonus = mon;
+	private void updateBonus(int bonus){
 		Current.money += bonus;
 		GameInit.updateMoney();
 		UnityEngine.Object bsource = Resources.Load (PubData.OTHERS_PREFAB+"bonus", typeof(GameObject));
@@ -163,7 +162,7 @@ public class Block : MonoBehaviour
 	}
 
 	private void setBlockRandomTower(int y, int x, int t){
-		GameObject createsell = addPrefab("createsell", towerbg, y, x);	
+		addPrefab("createsell", towerbg, y, x);	
 		// Overwrites the raw type stored by the caller with the tower cell code, e.g. CELL_TOWER
 		// 100 and t 3 give 130.
 		Current.cells[y][x] = (PubData.CELL_TOWER/10+t)*10;		
@@ -205,7 +204,7 @@ public class Block : MonoBehaviour
 		Current.BLOCK_COUNT--;
 		checkBlockCount();
 		UnityEngine.Object source = Resources.Load(PubData.MONSTER_PREFAB+"death_small", typeof(GameObject));
-		GameObject newObject = UnityEngine.Object.Instantiate(source, explosion.position, transform.rotation) as GameObject;
+		UnityEngine.Object.Instantiate(source, explosion.position, transform.rotation);
 		UnityEngine.Object.Destroy(gameObject);		
 	}
 	

@@ -223,7 +223,7 @@ public class GameInit : MonoBehaviour {
 		
 		if(Current.music){
 			GameObject prefab_music = Resources.Load(PubData.SOUNDS_PREFAB+"bg"+Current.theme,typeof(GameObject)) as GameObject;
-			GameObject music = GameObject.Instantiate(prefab_music,new Vector3(0,0,0),new Quaternion(0,0,0,0)) as GameObject;
+			GameObject.Instantiate(prefab_music,new Vector3(0,0,0),new Quaternion(0,0,0,0));
 		}
 	}
 	

@@ -90,8 +90,6 @@ public class GreenHorn : MonoBehaviour {
 		return obj;
 	}
 	void showCandidate(){
-		int type=Current.cells[2][4];
-		int typex=PubData.getType(type);
 		candidates = addCandidateTower(clickbg,PubData.INITX+PubData.CWIDTH*4,PubData.INITY+PubData.CHEIGHT*2);
 		candidates.setPosition(2,4);
 		candidates.setForGreenhorn (true);
@@ -102,8 +100,7 @@ public class GreenHorn : MonoBehaviour {
 		GameObject prefab=Resources.Load(PubData.TOWER_PREFAB+"candidates" , typeof(GameObject)) as GameObject;
 		GameObject obj = Instantiate (prefab, WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)), transform.rotation) as GameObject;
 		GameFunction.addToParent (p, obj.transform);
-		Candidates c=obj.GetComponent<Candidates> ();
-		return c;
+		return obj.GetComponent<Candidates> ();
 	}
 	public void autofinish(){
 		cannext = true;

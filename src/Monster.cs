@@ -281,8 +281,7 @@ public class Monster : MonoBehaviour {
 		transform.position = worldPos;
 	}
 	
-	void updateBonus(int mon){
-		int change = mon;
+	void updateBonus(int change){
 		
 		Current.money += change;
 		GameInit.updateMoney ();

@@ -315,7 +315,7 @@ public class TowerButton : MonoBehaviour
         if (Current.sound)
         {
             GameObject obj = Resources.Load(PubData.SOUNDS_PREFAB + "ingame/tupdate", typeof(GameObject)) as GameObject;
-            GameObject eff = (GameObject)Instantiate(obj, new Vector3(0f, 0f, 0f), new Quaternion(0f, 0f, 0f, 0));
+            Instantiate(obj, new Vector3(0f, 0f, 0f), new Quaternion(0f, 0f, 0f, 0));
         }
     }
     //设置升级的框体

@@ -30,17 +30,16 @@ public class TowerSell : MonoBehaviour {
 		// setLevel must be kept current.
 		updateBonus(TowerType.TOWERS [type] [level] [1]);
 		GameObject prefab = (GameObject)Resources.Load(PubData.TOWER_PREFAB + "createsell", typeof(GameObject));
-		GameObject sellsprite = (GameObject)UnityEngine.Object.Instantiate(prefab, transform.parent.transform.position, transform.rotation);
+		UnityEngine.Object.Instantiate(prefab, transform.parent.transform.position, transform.rotation);
 		if (Current.sound) {
 			GameObject sound = (GameObject)Resources.Load(PubData.SOUNDS_PREFAB + "ingame/tsell", typeof(GameObject));
-			GameObject soundgo = (GameObject)UnityEngine.Object.Instantiate(sound, transform.parent.transform.position, transform.rotation);
+			UnityEngine.Object.Instantiate(sound, transform.parent.transform.position, transform.rotation);
 		}
 		// Destroy runs last because the effects above read the parent's position.
 		tb.destroy();
     }
-    void updateBonus(int mon) {
-        int s = mon;
-        Current.money += s;
+    void updateBonus(int refund) {
+        Current.money += refund;
         GameInit.updateMoney();
         GameObject bonus = (GameObject)Resources.Load(PubData.OTHERS_PREFAB + "bonus", typeof(GameObject));
         GameObject bonusgo = (GameObject)UnityEngine.Object.Instantiate(bonus, transform.parent.position, transform.rotation);
@@ -50,18 +49,18 @@ public class TowerSell : MonoBehaviour {
         SpriteRenderer sr3 = bonusgo.transform.Find("diaoqian/2").GetComponent<SpriteRenderer>();
         // The refund is shown with up to three digit sprites; example 7 uses only the middle one,
         // 45 the first two, 120 all three. Values over 999 do not fit.
-        if (s < 10) {
+        if (refund < 10) {
             sr1.transform.gameObject.SetActive(false);
             sr3.transform.gameObject.SetActive(false);
-            sr2.sprite = fontset[s];
-        } else if(s>99){
-            sr1.sprite = fontset[s / 100];
-            sr2.sprite = fontset[s % 100 / 10];
-            sr3.sprite = fontset[s % 10];
+            sr2.sprite = fontset[refund];
+        } else if(refund>99){
+            sr1.sprite = fontset[refund / 100];
+            sr2.sprite = fontset[refund % 100 / 10];
+            sr3.sprite = fontset[refund % 10];
         } else {
             sr3.transform.gameObject.SetActive(false);
-            sr1.sprite = fontset[s / 10];
-            sr2.sprite = fontset[s % 10];
+            sr1.sprite = fontset[refund / 10];
+            sr2.sprite = fontset[refund % 10];
         }
     }
     public void setType(int t) {

@@ -160,7 +160,6 @@ public class UserInput : MonoBehaviour {
 		GameObject prefab=Resources.Load(PubData.TOWER_PREFAB+"candidates" , typeof(GameObject)) as GameObject;
 		GameObject obj = Instantiate (prefab, WorldFunction.ScreenPointToWorld(new Vector3(x,y,0)), transform.rotation) as GameObject;
 		GameFunction.addToParent (p, obj.transform);
-		Candidates c=obj.GetComponent<Candidates> ();
-		return c;
+		return obj.GetComponent<Candidates> ();
 	}
 }
