@@ -185,9 +185,9 @@ public class Block : MonoBehaviour
 	}
 
 	private void checkBlockCount(){
-		// The clearing effect plays only on the level whose task kind is 0 and only when the last
+		// The clearing effect plays only on a level whose task is CleanMap and only when the last
 		// block is gone.
-		if (Current.BLOCK_COUNT == 0 && TaskData.TASK[Current.level][0] == 0) {
+		if (Current.BLOCK_COUNT == 0 && TaskData.TASK[Current.level][0] == (int)TaskType.CleanMap) {
 			Current.taskFinish = true; 
 			UnityEngine.Object tsource = Resources.Load (PubData.HONGJIE_PREFAB + "zhangaiqingchu/zhangaiqingchu", typeof(GameObject));	
 			var newObject = UnityEngine.Object.Instantiate (tsource, new Vector3 (0, 0, 0), new Quaternion (0, 0, 0, 0)) as GameObject;	

@@ -54,10 +54,10 @@ public class GameInit : MonoBehaviour {
 		int i = 0;
 		
 		// Grid is 7 rows by 13 columns, indexed [row][column] throughout.
-		Current.cells = new int[7][];
+		Current.cells = new int[PubData.CCOL][];
 		for(int j=0;j<Current.cells.Length;j++)
 		{
-			Current.cells[j] = new int[13];
+			Current.cells[j] = new int[PubData.CROW];
 		}
 		level = Current.level;
 		Current.enterCount = BgData.PATH[level].Length;
@@ -158,7 +158,7 @@ public class GameInit : MonoBehaviour {
 		fallCount = 0;
 		Current.fallDownCount = 0;
 		
-		if(TaskData.TASK[Current.level][0] == 1){
+		if(TaskData.TASK[Current.level][0] == (int)TaskType.Collect){
 			// The integer Random.Range upper bound is exclusive, so the bonus wave is from 1 up to
 			// one less than the wave count.
 			fallwaves1 = Random.Range(1,BgData.GAME_INIT[Current.level][2]);
@@ -492,7 +492,7 @@ public class GameInit : MonoBehaviour {
 		
 		if(!Current.GAME_PAUSE){
 			//超时空下降
-			if(TaskData.TASK[Current.level][0] == 1 && fallCount<fallTotal){
+			if(TaskData.TASK[Current.level][0] == (int)TaskType.Collect && fallCount<fallTotal){
 				// Each bonus drops once, in the wave drawn for it (both may share one); its wave is
 				// then set to -1 so it is not made again.
 				if(Current.WAVES == fallwaves1 && Time.time - MonsterSpawner.startTime > falltime){
@@ -538,8 +538,8 @@ public class GameInit : MonoBehaviour {
 		fallCount++;
 		int x=0;
 		bool isenter = false;
-		// Room for 91 cells, which is the whole 7x13 grid, so every path cell fits.
-		int[,] cell = new int[91,2];
+		// Room for every cell of the grid, so every path cell fits.
+		int[,] cell = new int[PubData.CCOL*PubData.CROW,2];
 		for(int i=0;i<PubData.CCOL;i++)
 		{
 			for(int j=0;j<PubData.CROW;j++)

@@ -324,7 +324,7 @@ public class MonsterSpawner : MonoBehaviour
 				}
 			}
 			// 使用任务
-			if ((TaskData.TASK [Current.level] [0] == 2) && (boss == null) &&  waveCount <= TaskData.TASK [Current.level] [1]) {
+			if ((TaskData.TASK [Current.level] [0] == (int)TaskType.Boss) && (boss == null) &&  waveCount <= TaskData.TASK [Current.level] [1]) {
 
 				Current.taskFinish = true;
 			}
