@@ -26,7 +26,7 @@ public class Current {
     public static int PROP_2 = 99;
 	public static float PROP_SLOW_DOWN=0f;
 	public static int BLOCK_COUNT=0;
-	//0:playing1:win2:lose3:pause
+	//0:playing 1:lose 2:win 3:pause
 	public static int GAME_STATUS=0;
 	public static bool taskFinish=false;
 	public static bool countDown=true;
